@@ -1,0 +1,37 @@
+using System;
+using Zentevel.DataModel;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.ComponentModel.DataAnnotations;
+
+namespace DataModel
+{
+	/// <summary>
+	/// Every message needs both a recipient (UserDataId) and an author (AuthorId); Readed defaults
+	/// to false.
+	/// </summary>
+	public class Message
+	{
+		public virtual Int32 MessageId { get; set; }
+		[Required]
+		public virtual String Subject { get; set; }
+		[Required]
+		public virtual DateTime Date { get; set; }
+		[Required]
+		public virtual String Text { get; set; }
+		public virtual Boolean Readed { get;set; }
+
+		[ForeignKey("UserData")] 
+		public virtual Int32 UserDataId { get; set; }
+		public virtual UserData UserData { get; set; }
+		
+		[Required]
+		public virtual String AuthorName { get; set; }
+
+		/// <summary>
+		/// AuthorName is stored on its own and is not kept in step with Author.
+		/// </summary>
+		[ForeignKey("Author")]
+		public virtual Int32 AuthorId { get; set; }
+		public virtual UserData Author { get; set; }
+	}
+}

@@ -1,0 +1,17 @@
+using DataModel;
+using Zentevel.DependecyInterface;
+using Zentevel.Repository;
+using System.Data.Entity;
+
+namespace Services
+{
+    /// <summary>
+    /// Data access for Address records through the shared repository base.
+    /// </summary>
+    public class AddressService : Repository<Address>, IAddressService, IDependency
+    {
+        public AddressService(DbContext dbContext) : base(dbContext)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using DataModel;
+using Zentevel.DependecyInterface;
+using Zentevel.Repository;
+
+namespace Services
+{
+    public interface IProjectService : IRepository<Project>, IDependency
+    {
+        /// <summary>
+        /// Takes only the integer key, not the entity.
+        /// </summary>
+        void DeleteProject(int id);
+    }
+}

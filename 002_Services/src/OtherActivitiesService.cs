@@ -1,0 +1,17 @@
+using DataModel;
+using Zentevel.DependecyInterface;
+using Zentevel.Repository;
+using System.Data.Entity;
+
+namespace Services
+{
+    /// <summary>
+    /// Data access for OtherActivities records through the shared repository base.
+    /// </summary>
+    public class OtherActivitiesService : Repository<OtherActivities>, IOtherActivitiesService, IDependency
+    {
+        public OtherActivitiesService(DbContext dbContext) : base(dbContext)
+        {
+        }
+    }
+}
