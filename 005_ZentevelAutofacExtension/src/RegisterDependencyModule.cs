@@ -11,7 +11,7 @@ namespace Zentevel.AutofacExtension
     /// Registers every IDependency type found in the site's bin assemblies against all its
     /// interfaces.
     /// </summary>
-    public class RegisterDependencyModule : Module
+    public class RegisterDependencyModule : Autofac.Module
     {
         public RegisterDependencyModule(HttpServerUtilityBase httpServerUtility)
         {

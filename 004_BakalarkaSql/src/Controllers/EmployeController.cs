@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Web;
 using System.Web.Mvc;
 using AutoMapper;
-using AutoMapper.QueryableExtensions;
 using BakalarkaSql.Filters;
 using BakalarkaSql.Models;
 using DataModel;

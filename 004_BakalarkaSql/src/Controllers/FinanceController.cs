@@ -221,7 +221,7 @@ namespace BakalarkaSql.Controllers
             FinanceService.Delete(finance);
             UnityOfWork.Save();
 
-            return Json(new JsonResponse<bool>(true), JsonRequestBehavior.AllowGet);
+            return Json(new JsonResultModel<bool>(true), JsonRequestBehavior.AllowGet);
 
         }
         #endregion

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web.Mvc;
 using AutoMapper;
 using BakalarkaSql.Filters;
-using BakalarkaSql.Helpers;
 using BakalarkaSql.Models;
 using DataModel;
 using Zentevel.Repository;
@@ -306,7 +305,7 @@ namespace BakalarkaSql.Controllers
             InvoiceService.Delete(invoice);
             UnityOfWork.Save();
 
-            return Json(new ResultOfAction<bool>(true));
+            return Json(new JsonResultModel<bool>(true));
         }
 
 

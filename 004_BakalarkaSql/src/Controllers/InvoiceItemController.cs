@@ -254,7 +254,7 @@ namespace BakalarkaSql.Controllers
             this.UnityOfWork.Save();
             // The caller gets a JSON result with true once the save succeeds. A missing id throws
             // before this point.
-            return this.Json(new AjaxResult<bool>(true));
+            return this.Json(new JsonResultModel<bool>(true));
         }
     }
 }

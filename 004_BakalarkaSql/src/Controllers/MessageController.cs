@@ -97,10 +97,10 @@ namespace BakalarkaSql.Controllers
                 if (msg == null) throw  new NullReferenceException("Zpráva nenalazena");
                 MessageService.Delete(msg);
                 UnityOfWork.Save();
-                return Json(new StatusResult<bool>(true));
+                return Json(new JsonResultModel<bool>(true));
             }
 
-            return Json(new StatusResult<bool>(false));
+            return Json(new JsonResultModel<bool>(false));
         }
 
         public ActionResult MessageDetail(int messageId)

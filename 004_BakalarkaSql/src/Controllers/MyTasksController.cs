@@ -1,6 +1,5 @@
 using Bakalarka.DatabaseEntry;
 using BakalarkaSql.Models;
-using BakalarkaSql.Utils;
 using Zentevel.DataModel;
 using Zentevel.Repository;
 using Microsoft.AspNet.Identity;
@@ -12,7 +11,6 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using Services;
 using DataModel;
-using Zentevel.Other;
 using AutoMapper;
 using Microsoft.Ajax.Utilities;
 using System.Data.Entity.Migrations.Model;

@@ -315,8 +315,8 @@ namespace BakalarkaSql.Controllers
             ProjectService.DeleteProject(project.ProjectId);
             UnityOfWork.Save();
             // A JSON result is returned instead of a redirect, so this action expects a script
-            // caller that reads the OkModel flag.
-            return Json(new OkModel<bool>(true));
+            // caller that reads the JsonResultModel flag.
+            return Json(new JsonResultModel<bool>(true));
         }
 
     }

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using Microsoft.AspNet.Identity;
-using Microsoft.Owin.Security;
 using System.Data;
 
 namespace BakalarkaSql.Controllers

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
-using BakalarkaSql.Interfaces;
 using BakalarkaSql.Resources;
 using System.ComponentModel.DataAnnotations;
 

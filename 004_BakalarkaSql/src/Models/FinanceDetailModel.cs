@@ -1,5 +1,4 @@
 using System.Web;
-using BakalarkaSql.Interfaces;
 using BakalarkaSql.Resources;
 using System.ComponentModel.DataAnnotations;
 

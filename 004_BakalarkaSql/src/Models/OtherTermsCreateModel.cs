@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
-using static BakalarkaSql.ControllerProvider.EnumeratorProvider;
 
 namespace BakalarkaSql.Models
 {

@@ -2,7 +2,6 @@ using BakalarkaSql.Resources;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
-using static BakalarkaSql.ControllerProvider.EnumeratorProvider;
 
 namespace BakalarkaSql.Models
 {

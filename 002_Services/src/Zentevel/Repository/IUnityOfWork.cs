@@ -1,0 +1,10 @@
+namespace Zentevel.Repository
+{
+    /// <summary>
+    /// Writes the changes of every repository of the request at once.
+    /// </summary>
+    public interface IUnityOfWork
+    {
+        void Save();
+    }
+}

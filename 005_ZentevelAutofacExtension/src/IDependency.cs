@@ -1,0 +1,10 @@
+namespace Zentevel.DependecyInterface
+{
+    /// <summary>
+    /// Marker of the types that RegisterDependencyModule registers against their interfaces, one
+    /// instance per lifetime scope.
+    /// </summary>
+    public interface IDependency
+    {
+    }
+}
