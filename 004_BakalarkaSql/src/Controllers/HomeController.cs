@@ -48,6 +48,7 @@ namespace BakalarkaSql.Controllers
             string userId = User.Identity.GetUserId();
             var info = UserService.GetQueryable().Include(u => u.Message).Include(u => u.OtherActivities).Include(u => u.OtherTerms)
                 .Where(u => u.UserId == userId)
+                .AsEnumerable()
                 .Select(u => new PersonalInfoModel()
                     {
                         MeetingsCount = u.OtherTerms.Count(a => a.Date > DateTime.Now),

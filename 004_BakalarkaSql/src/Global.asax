@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="BakalarkaSql.MvcApplication" Language="C#" %>
