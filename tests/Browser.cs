@@ -56,5 +56,5 @@ public sealed record Page(HttpStatusCode Status, Uri Url, string Html)
     public string RowText(string cell) => new Page(Status, Url, Row(cell) ?? "").Text;
 
     private string? Row(string cell) =>
-        WebUtility.HtmlDecode(Html).Split("<tr").FirstOrDefault(r => Regex.IsMatch(r, $@"<td>\s*(<a [^>]*>)?{Regex.Escape(cell)}(</a>)?\s*</td>"));
+        WebUtility.HtmlDecode(Html).Split("<tr>").Select(r => r.Split("</tr>")[0]).FirstOrDefault(r => Regex.IsMatch(r, $@"<td>\s*(<a [^>]*>)?{Regex.Escape(cell)}(</a>)?\s*</td>"));
 }
