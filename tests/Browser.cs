@@ -32,15 +32,15 @@ public sealed class Browser
     private async Task<Page> Send(HttpRequestMessage request)
     {
         using var response = await client.SendAsync(request);
-        return new Page(response.StatusCode, response.RequestMessage!.RequestUri!, await response.Content.ReadAsStringAsync());
+        return new Page(response.StatusCode, response.RequestMessage!.RequestUri!, WebUtility.HtmlDecode(await response.Content.ReadAsStringAsync()));
     }
 }
 
-/// <summary>A page as it came back, and what a reader sees of it.</summary>
+/// <summary>A page as it came back, its entities decoded, and what a reader sees of it.</summary>
 public sealed record Page(HttpStatusCode Status, Uri Url, string Html)
 {
-    /// <summary>The page's text, without tags, entities decoded and spaces joined.</summary>
-    public string Text => Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(Html, "<[^>]*>", " ")), @"\s+", " ");
+    /// <summary>The page's text, without tags and with spaces joined.</summary>
+    public string Text => Regex.Replace(Regex.Replace(Html, "<[^>]*>", " "), @"\s+", " ");
 
     /// <summary>Whether a table row has a cell with exactly this text.</summary>
     public bool HasRow(string cell) => Row(cell) != null;
@@ -56,5 +56,5 @@ public sealed record Page(HttpStatusCode Status, Uri Url, string Html)
     public string RowText(string cell) => new Page(Status, Url, Row(cell) ?? "").Text;
 
     private string? Row(string cell) =>
-        WebUtility.HtmlDecode(Html).Split("<tr>").Select(r => r.Split("</tr>")[0]).FirstOrDefault(r => Regex.IsMatch(r, $@"<td>\s*(<a [^>]*>)?{Regex.Escape(cell)}(</a>)?\s*</td>"));
+        Html.Split("<tr>").Select(r => r.Split("</tr>")[0]).FirstOrDefault(r => Regex.IsMatch(r, $@"<td>\s*(<a [^>]*>)?{Regex.Escape(cell)}(</a>)?\s*</td>"));
 }

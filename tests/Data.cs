@@ -101,6 +101,6 @@ public static class Data
     public static async Task<string> UserId(this Browser manager, int activityId, string userName)
     {
         var page = await manager.Get($"OtherActivities/AddActivityToUser/{activityId}");
-        return System.Text.RegularExpressions.Regex.Match(System.Net.WebUtility.HtmlDecode(page.Html), $"<option value=\"(\\d+)\">{userName}</option>").Groups[1].Value;
+        return System.Text.RegularExpressions.Regex.Match(page.Html, $"<option value=\"(\\d+)\">{userName}</option>").Groups[1].Value;
     }
 }

@@ -116,7 +116,7 @@ namespace BakalarkaSql.Controllers
         /// <returns></returns>
         public ActionResult Details(int id)
         {
-            var invoice = InvoiceService.GetQueryable().Where(i => i.InvoiceId == id).Select(i => new InvoiceDetailModel()
+            var invoice = InvoiceService.GetQueryable().Include(i => i.Projets).Include(i => i.InvoicedItem).Where(i => i.InvoiceId == id).AsEnumerable().Select(i => new InvoiceDetailModel()
             {
                 Name = i.Name,
                 DateOfIssue = i.DateOfIssue,
