@@ -229,9 +229,7 @@ namespace BakalarkaSql.Controllers
                 throw new NullReferenceException("Uživatel nenalezen!");
             }
 
-            string asd = User.Identity.GetUserId();
-
-            user.RoleName = await UserDataService.GetRoleName(asd);
+            user.RoleName = await UserDataService.GetRoleName(user.UserId);
 
             user.DivisionList = DivisionService.GetQueryable().ToList()
                 .Select(d => new SelectListItem()
@@ -248,6 +246,9 @@ namespace BakalarkaSql.Controllers
         [HttpPost]
         public async Task<ActionResult> Edit(UserWithRolesModel model, int id)
         {
+            // The e-mail, password and role are set at creation and not edited here.
+            foreach (var field in new[] { "Email", "Password", "ConfirmPassword", "ListValue" })
+                ModelState.Remove(field);
             if (ModelState.IsValid)
             {
                 UserData userData = UserService.GetById(id);
