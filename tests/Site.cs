@@ -43,15 +43,14 @@ public sealed class Site : IDisposable
 
         var browser = new Browser(this);
         var deadline = DateTime.Now.AddMinutes(2);
-        while (true)
+        while (!Responds(browser))
         {
-            try
-            {
-                if (browser.Get("Account/Login").Result.Status == HttpStatusCode.OK) break;
-            }
-            catch (AggregateException) when (DateTime.Now < deadline) { }
             if (DateTime.Now > deadline)
-                throw new InvalidOperationException("The site did not start: " + File.ReadAllText(Path.Combine(work, "run", "mono.log")));
+            {
+                var log = File.ReadAllText(Path.Combine(work, "run", "mono.log"));
+                Dispose();
+                throw new InvalidOperationException("The site did not start: " + log);
+            }
             Thread.Sleep(500);
         }
         FirstAddAdminAnswer = browser.Get("Home/AddAdmin").Result.Text;
@@ -90,6 +89,18 @@ public sealed class Site : IDisposable
         server.Kill(entireProcessTree: true);
         server.WaitForExit();
         Directory.Delete(work, recursive: true);
+    }
+
+    private static bool Responds(Browser browser)
+    {
+        try
+        {
+            return browser.Get("Account/Login").Result.Status == HttpStatusCode.OK;
+        }
+        catch (AggregateException)
+        {
+            return false;
+        }
     }
 
     private static void Copy(string from, string to)
