@@ -103,4 +103,12 @@ public static class Data
         var page = await manager.Get($"OtherActivities/AddActivityToUser/{activityId}");
         return System.Text.RegularExpressions.Regex.Match(page.Html, $"<option value=\"(\\d+)\">{userName}</option>").Groups[1].Value;
     }
+
+    /// <summary>Assigns the activity to the user (UserDataId; empty for none chosen).</summary>
+    public static Task<Page> AssignActivity(this Browser manager, int activityId, string userId) =>
+        manager.Post($"OtherActivities/AddActivityToUser/{activityId}", ("OtherActivitiesId", activityId.ToString()), ("UserDataId", userId));
+
+    /// <summary>Assigns the term to the user (UserDataId; empty for none chosen).</summary>
+    public static Task<Page> AssignTerm(this Browser manager, int termId, string userId) =>
+        manager.Post($"OtherTerms/AddTermToUser/{termId}", ("OtherTermsId", termId.ToString()), ("UserDataId", userId));
 }

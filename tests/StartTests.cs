@@ -56,12 +56,12 @@ public class StartTests(Site site)
         var task = Browser.Unique("Úkol na přehledu");
         var activity = await manager.NewActivity(task, project);
         var userId = await manager.UserId(activity, name);
-        await manager.Post($"OtherActivities/AddActivityToUser/{activity}", ("OtherActivitiesId", activity.ToString()), ("UserDataId", userId));
+        await manager.AssignActivity(activity, userId);
         var meeting = Browser.Unique("Schůzka na přehledu");
         var term = await manager.NewTerm(meeting, project, DateTime.Now.AddDays(10));
-        await manager.Post($"OtherTerms/AddTermToUser/{term}", ("OtherTermsId", term.ToString()), ("UserDataId", userId));
+        await manager.AssignTerm(term, userId);
         var pastTerm = await manager.NewTerm(Browser.Unique("Minulá schůzka"), project, DateTime.Now.AddDays(-10));
-        await manager.Post($"OtherTerms/AddTermToUser/{pastTerm}", ("OtherTermsId", pastTerm.ToString()), ("UserDataId", userId));
+        await manager.AssignTerm(pastTerm, userId);
         await manager.Post("Message/SendMessage", ("SelectedUserDataId", userId), ("Subject", "Porada v pondělí"), ("Text", "Přijďte prosím."));
 
         var dashboard = await employee.Get("");

@@ -7,9 +7,6 @@ namespace Tests;
 [Collection("site")]
 public class TaskTests(Site site)
 {
-    private static (string, string)[] Assignment(string field, int id, string userId) =>
-        [(field, id.ToString()), ("UserDataId", userId)];
-
     [Fact]
     public async Task ActivitiesAreListedShownCreatedEditedAssignedUnassignedAndDeleted()
     {
@@ -24,7 +21,7 @@ public class TaskTests(Site site)
         await manager.Post($"OtherActivities/Edit/{id}", ("ProjectId", project.ToString()), ("Name", name), ("Description", "Grafika"), ("Estimate", "12"), ("Done", "true"));
         Assert.Contains("Odhad času 12 Hotovo Ano", (await manager.Get($"OtherActivities/Details/{id}")).Text);
 
-        await manager.Post($"OtherActivities/AddActivityToUser/{id}", Assignment("OtherActivitiesId", id, await manager.UserId(id, user)));
+        await manager.AssignActivity(id, await manager.UserId(id, user));
         Assert.Contains($"Řešitel {user}", (await manager.Get($"OtherActivities/Details/{id}")).Text);
         Assert.True((await manager.Get("OtherActivities?filterUserWorkinOn=" + Data.Escape(user))).HasRow(name));
 
@@ -40,7 +37,7 @@ public class TaskTests(Site site)
     {
         var manager = await site.SignedIn("Manager");
         var id = await manager.NewActivity(Browser.Unique("Nepřidělená"), await manager.NewProject(Browser.Unique("Projekt")));
-        var refused = await manager.Post($"OtherActivities/AddActivityToUser/{id}", Assignment("OtherActivitiesId", id, ""));
+        var refused = await manager.AssignActivity(id, "");
         Assert.Contains("Prosím vyberte uživatele", refused.Text);
         Assert.Contains("<option value=\"", refused.Html);
     }
@@ -61,11 +58,11 @@ public class TaskTests(Site site)
         Assert.Contains("value=\"09:15", (await manager.Get($"OtherTerms/Edit/{id}")).Html);
 
         var activity = await manager.NewActivity(Browser.Unique("Pomocná"), project);
-        await manager.Post($"OtherTerms/AddTermToUser/{id}", Assignment("OtherTermsId", id, await manager.UserId(activity, user)));
+        await manager.AssignTerm(id, await manager.UserId(activity, user));
         Assert.Contains(user, (await manager.Get("OtherTerms")).RowText(name));
         await manager.Get($"OtherTerms/RemoveTermToUser/{id}");
         Assert.DoesNotContain(user, (await manager.Get("OtherTerms")).RowText(name));
-        Assert.Contains("Prosím vyberte uživatele", (await manager.Post($"OtherTerms/AddTermToUser/{id}", Assignment("OtherTermsId", id, ""))).Text);
+        Assert.Contains("Prosím vyberte uživatele", (await manager.AssignTerm(id, "")).Text);
 
         await manager.Post($"OtherTerms/Delete/{id}");
         Assert.False((await manager.Get("OtherTerms")).HasRow(name));
@@ -81,7 +78,7 @@ public class TaskTests(Site site)
         var project = await manager.NewProject(projectName);
         var task = Browser.Unique("Můj úkol");
         var id = await manager.NewActivity(task, project);
-        await manager.Post($"OtherActivities/AddActivityToUser/{id}", Assignment("OtherActivitiesId", id, await manager.UserId(id, user)));
+        await manager.AssignActivity(id, await manager.UserId(id, user));
 
         Assert.True((await employee.Get("MyTasks")).HasRow(task));
         Assert.True((await employee.Get("MyTasks/MyProjects")).HasRow(projectName));
@@ -105,7 +102,7 @@ public class TaskTests(Site site)
         var project = await manager.NewProject(Browser.Unique("Cizí projekt"));
         var task = Browser.Unique("Cizí úkol");
         var id = await manager.NewActivity(task, project);
-        await manager.Post($"OtherActivities/AddActivityToUser/{id}", Assignment("OtherActivitiesId", id, await manager.UserId(id, owner)));
+        await manager.AssignActivity(id, await manager.UserId(id, owner));
 
         Assert.Equal(HttpStatusCode.InternalServerError, (await other.Get($"MyTasks/CompleteTask/{id}")).Status);
         Assert.Contains(" Ne ", (await manager.Get("OtherActivities")).RowText(task));
@@ -125,7 +122,7 @@ public class TaskTests(Site site)
         foreach (var (name, when) in new[] { (coming, DateTime.Now.AddHours(1)), (past, DateTime.Now.AddHours(-1)) })
         {
             var id = await manager.NewTerm(name, project, when);
-            await manager.Post($"OtherTerms/AddTermToUser/{id}", Assignment("OtherTermsId", id, userId));
+            await manager.AssignTerm(id, userId);
         }
 
         var comingList = await employee.Get("MyTerms");

@@ -138,10 +138,10 @@ public class UserAndMessageTests(Site site)
         var task = Browser.Unique("Úkol odcházejícího");
         var activity = await manager.NewActivity(task, project);
         var userId = await manager.UserId(activity, user);
-        await manager.Post($"OtherActivities/AddActivityToUser/{activity}", ("OtherActivitiesId", activity.ToString()), ("UserDataId", userId));
+        await manager.AssignActivity(activity, userId);
         var term = Browser.Unique("Termín odcházejícího");
         var termId = await manager.NewTerm(term, project, DateTime.Now.AddDays(3));
-        await manager.Post($"OtherTerms/AddTermToUser/{termId}", ("OtherTermsId", termId.ToString()), ("UserDataId", userId));
+        await manager.AssignTerm(termId, userId);
         var toUser = Browser.Unique("Pro odcházejícího");
         var fromUser = Browser.Unique("Od odcházejícího");
         await manager.Post("Message/SendMessage", ("SelectedUserDataId", userId), ("Subject", toUser), ("Text", "Text"));
