@@ -69,5 +69,7 @@ public class StartTests(Site site)
         Assert.Contains("Nepřečtené zprávy : 1 Porada v pondělí", dashboard.Text);
         Assert.Contains($"Otevřené úkoly : 1 {task} (Odhad času: 8)", dashboard.Text);
         Assert.Contains($"Nadcházející termíny : 1 {meeting}", dashboard.Text);
+        Assert.Contains("O aplikaci Intranet firmy", (await employee.Get("Home/About")).Text);
+        Assert.Contains("Kontakt S dotazy", (await employee.Get("Home/Contact")).Text);
     }
 }
