@@ -22,8 +22,11 @@ public class ProjectTests(Site site)
         Assert.Contains($"Zákazník {customerName}", detail.Text);
         Assert.Contains($"{finance} 2026-03-10 Ano 10000", detail.Text);
 
-        await manager.Post($"Project/Edit/{id}", Data.ProjectForm(name, customer.ToString()).Select(f => f.Item1 == "Task" ? ("Task", "Montáž") : f).ToArray());
+        await manager.Post($"Project/Edit/{id}", Data.ProjectForm(name, customer.ToString())
+            .Select(f => f.Item1 == "Task" ? ("Task", "Montáž") : f.Item1 == "RatingPersonSupervising" ? (f.Item1, "Výborně") : f).ToArray());
         Assert.Contains("Montáž", (await manager.Get("Project")).RowText(name));
+        Assert.Contains("Hodnocení vedoucího Výborně", (await manager.Get($"Project/Detail/{id}")).Text);
+        Assert.Contains("value=\"Výborně\"", (await manager.Get($"Project/Edit/{id}")).Html);
 
         Assert.Equal(HttpStatusCode.OK, (await manager.Post($"Project/Delete/{id}")).Status);
         Assert.False((await manager.Get("Project")).HasRow(name));
@@ -144,8 +147,10 @@ public class ProjectTests(Site site)
         Assert.Contains($"{invoiceName} {categoryName} 3 250", (await manager.Get("InvoiceItem?filterInvoiceName=" + Data.Escape(invoiceName))).RowText(name));
         Assert.Contains("Kód položky K-1", (await manager.Get($"InvoiceItem/Detail/{id}")).Text);
 
-        await manager.Post($"InvoiceItem/Edit/{id}", Data.ItemForm(name, invoice.ToString(), "0").Select(f => f.Item1 == "Count" ? ("Count", "5") : f).ToArray());
-        Assert.Contains(" 5 250", (await manager.Get("InvoiceItem")).RowText(name));
+        var otherCategory = Browser.Unique("Doprava");
+        var otherCategoryId = await manager.NewItemCategory(otherCategory);
+        await manager.Post($"InvoiceItem/Edit/{id}", Data.ItemForm(name, invoice.ToString(), otherCategoryId.ToString()).Select(f => f.Item1 == "Count" ? ("Count", "5") : f).ToArray());
+        Assert.Contains($"{otherCategory} 5 250", (await manager.Get("InvoiceItem")).RowText(name));
 
         await manager.Post($"InvoiceItem/Delete/{id}");
         Assert.False((await manager.Get("InvoiceItem")).HasRow(name));

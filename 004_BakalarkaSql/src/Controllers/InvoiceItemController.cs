@@ -225,6 +225,7 @@ namespace BakalarkaSql.Controllers
                 }
                 invoice.Name = model.Name;
                 invoice.InvoiceId = model.InvoiceId;
+                invoice.ItemCategoryId = model.ItemCategoryId;
                 invoice.Description = model.Description;
                 invoice.Count = model.Count;
                 invoice.CompanyId = model.CompanyId;

@@ -124,6 +124,7 @@ namespace BakalarkaSql.Controllers
                     DateOfSubmission = p.DateOfSubmission,
                     DealerNote = p.DealerNote,
                     RatingPersonResponsible = p.RatingPersonResponsible,
+                    RatingPersonSupervising = p.RatingPersonSupervising,
                     CustomerFeedback = p.CustomerFeedback,
                     CustomerName = p.Customer.Name,
                     CustomerId = p.CustomerId,

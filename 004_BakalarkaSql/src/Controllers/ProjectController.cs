@@ -133,6 +133,7 @@ namespace BakalarkaSql.Controllers
                     DateOfSubmission = p.DateOfSubmission,
                     DealerNote = p.DealerNote,
                     RatingPersonResponsible = p.RatingPersonResponsible,
+                    RatingPersonSupervising = p.RatingPersonSupervising,
                     CustomerFeedback = p.CustomerFeedback,
                     CustomerName = p.Customer.Name,
                     CustomerId = p.CustomerId,
@@ -232,6 +233,7 @@ namespace BakalarkaSql.Controllers
                     DateOfSubmission = p.DateOfSubmission,
                     DealerNote = p.DealerNote,
                     RatingPersonResponsible = p.RatingPersonResponsible,
+                    RatingPersonSupervising = p.RatingPersonSupervising,
                     CustomerFeedback = p.CustomerFeedback,
                     CustomerId = p.CustomerId,
                     ProjectId = p.ProjectId
@@ -280,6 +282,7 @@ namespace BakalarkaSql.Controllers
                 projectItem.DateOfSubmission = model.DateOfSubmission;
                 projectItem.DealerNote = model.DealerNote;
                 projectItem.RatingPersonResponsible = model.RatingPersonResponsible;
+                projectItem.RatingPersonSupervising = model.RatingPersonSupervising;
                 projectItem.CustomerFeedback = model.CustomerFeedback;
                 projectItem.CustomerId = model.CustomerId;
 
