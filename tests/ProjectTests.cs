@@ -170,5 +170,16 @@ public class ProjectTests(Site site)
         var item = await manager.Post("InvoiceItem/Create", Data.ItemForm("Bez faktury", "", ""));
         Assert.Contains("Zadejte fakturu", item.Text);
         Assert.Contains("Zadejte kategorii", item.Text);
+
+        var invoice = await manager.NewInvoice(Browser.Unique("Faktura k opravě"), await manager.NewProject(Browser.Unique("Oprava")));
+        var category = await manager.NewItemCategory(Browser.Unique("Opravy"));
+        var itemId = await manager.NewItem(Browser.Unique("Položka"), invoice, category);
+        var refused = await manager.Post($"InvoiceItem/Edit/{itemId}", Data.ItemForm("", invoice.ToString(), category.ToString()));
+        Assert.Contains("Zadejte název položky", refused.Text);
+        string Chosen(string list) => System.Text.RegularExpressions.Regex.Match(refused.Html,
+            $@"(?s)name=""{list}""(?:(?!</select>).)*<option selected=""selected"" value=""(\d+)""").Groups[1].Value;
+        var corrected = Browser.Unique("Opravená položka");
+        await manager.Post(refused.Url.PathAndQuery, Data.ItemForm(corrected, Chosen("InvoiceId"), Chosen("ItemCategoryId")));
+        Assert.True((await manager.Get("InvoiceItem")).HasRow(corrected));
     }
 }

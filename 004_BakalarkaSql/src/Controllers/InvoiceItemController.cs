@@ -239,6 +239,16 @@ namespace BakalarkaSql.Controllers
             // The route id is put back on the model so the redisplayed form still refers to the
             // same item.
             model.InvoicedItemId = id;
+            model.InvoiceList = this.InvoiceService.GetQueryable().ToList().Select(d => new SelectListItem()
+            {
+                Text = d.Name,
+                Value = d.InvoiceId.ToString(System.Globalization.CultureInfo.InvariantCulture)
+            });
+            model.InvoicedItemCategory = this.ItemCategoryService.GetQueryable().ToList().Select(c => new SelectListItem()
+            {
+                Text = c.Name,
+                Value = c.ItemCategoryId.ToString(System.Globalization.CultureInfo.InvariantCulture)
+            });
             return View(model);
         }
 

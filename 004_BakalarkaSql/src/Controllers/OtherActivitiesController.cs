@@ -199,6 +199,11 @@ namespace BakalarkaSql.Controllers
             else
             {
                 model.OtherActivitiesId = id;
+                model.ProjectList = ProjectService.GetQueryable().ToList().Select(d => new SelectListItem
+                {
+                    Text = d.Name,
+                    Value = d.ProjectId.ToString(CultureInfo.InvariantCulture),
+                });
                 return View(model);
             }
         }
