@@ -16,6 +16,7 @@ error_log $run/nginx-error.log;
 events {}
 http {
     access_log off;
+    charset utf-8;
     client_body_temp_path $run/client_body;
     fastcgi_temp_path $run/fastcgi;
     proxy_temp_path $run/proxy;
