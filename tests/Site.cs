@@ -19,7 +19,14 @@ public sealed class Site : IDisposable
     private readonly Process server;
     private int users;
 
-    public Site()
+    public Site() : this(nativeLibraryInBin: false)
+    {
+    }
+
+    /// <summary>A site of its own with SQLite's native library also at the top of bin/, where a deployment may leave it.</summary>
+    public static Site WithNativeLibraryInBin() => new(nativeLibraryInBin: true);
+
+    private Site(bool nativeLibraryInBin)
     {
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Bakalarka.slnx")))
@@ -27,6 +34,8 @@ public sealed class Site : IDisposable
         work = Directory.CreateTempSubdirectory("bakalarka-tests-").FullName;
         var site = Path.Combine(work, "site");
         Copy(Path.Combine(root, "004_BakalarkaSql", "src"), site);
+        if (nativeLibraryInBin)
+            File.Copy(Path.Combine(site, "bin", "native", "SQLite.Interop.dll"), Path.Combine(site, "bin", "SQLite.Interop.dll"));
 
         var listeners = new[] { new TcpListener(IPAddress.Loopback, 0), new TcpListener(IPAddress.Loopback, 0) };
         foreach (var listener in listeners) listener.Start();

@@ -20,6 +20,13 @@ public class StartTests(Site site)
     }
 
     [Fact]
+    public async Task TheSiteStartsWithANativeLibraryAtTheTopOfBin()
+    {
+        using var own = Site.WithNativeLibraryInBin();
+        Assert.Contains("Přihlášení", (await new Browser(own).Get("")).Text);
+    }
+
+    [Fact]
     public async Task AddAdminMakesTheAdministratorOnceAndASecondCallRefuses()
     {
         Assert.Contains("Adminitrátor byl vytvořen", site.FirstAddAdminAnswer);

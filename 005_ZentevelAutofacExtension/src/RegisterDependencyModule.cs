@@ -1,3 +1,4 @@
+using System;
 using System.Web;
 using System.Reflection;
 using System.Linq;
@@ -32,9 +33,23 @@ namespace Zentevel.AutofacExtension
                 if (string.IsNullOrWhiteSpace(assemblyName))
                     continue;
 
-                // Loads by file name, so the assembly's simple name must match it, or loading
-                // fails.
-                builder.RegisterAssemblyTypes(Assembly.Load(assemblyName))
+                // Loads by file name, so the assembly's simple name must match it. A file that
+                // does not load (one whose name does not match, or a native library) is skipped.
+                Assembly assembly;
+                try
+                {
+                    assembly = Assembly.Load(assemblyName);
+                }
+                catch (BadImageFormatException)
+                {
+                    continue;
+                }
+                catch (IOException)
+                {
+                    continue;
+                }
+
+                builder.RegisterAssemblyTypes(assembly)
                     .Where(t => typeof(IDependency).IsAssignableFrom(t))
                     .AsImplementedInterfaces()
                     .InstancePerLifetimeScope();
