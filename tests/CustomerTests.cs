@@ -66,9 +66,12 @@ public class CustomerTests(Site site)
         Assert.Contains($"Stupeň zákazníka {tierName}", detail.Text);
         Assert.Contains("Adresa Dlouhá 12, 60200 Brno, Česko", detail.Text);
 
-        var form = Data.CustomerForm(name + " Nová", tier.ToString()).Select(f => f.Item1 == "City" ? ("City", "Praha") : f).ToArray();
+        var form = Data.CustomerForm(name + " Nová", tier.ToString())
+            .Select(f => f.Item1 == "City" ? ("City", "Praha") : f.Item1 == "PhoneNumber" ? ("PhoneNumber", "+420777888999") : f).ToArray();
         await manager.Post($"Customer/Edit/{id}", form);
-        Assert.Contains("Dlouhá 12, 60200 Praha", (await manager.Get($"Customer/Detail/{id}")).Text);
+        detail = await manager.Get($"Customer/Detail/{id}");
+        Assert.Contains("Dlouhá 12, 60200 Praha", detail.Text);
+        Assert.Contains("Telefon +420777888999", detail.Text);
         Assert.Contains($"value=\"{name} Nová\"", (await manager.Get($"Customer/Edit/{id}")).Html);
 
         Assert.Equal(HttpStatusCode.OK, (await manager.Post($"Customer/Delete/{id}")).Status);
@@ -134,8 +137,10 @@ public class CustomerTests(Site site)
         Assert.Contains($"Zákazník {customerName}", detail.Text);
         Assert.Contains("Krátká 3, 77900 Olomouc", detail.Text);
 
-        await manager.Post($"Employe/Edit/{id}", Data.ContactForm("Jana", lastName, customer.ToString()));
+        var form = Data.ContactForm("Jana", lastName, customer.ToString()).Select(f => f.Item1 == "Phone" ? ("Phone", "0601234567") : f).ToArray();
+        await manager.Post($"Employe/Edit/{id}", form);
         Assert.Contains("Jana", (await manager.Get("Employe?filterFirstName=Jana")).RowText(lastName));
+        Assert.Contains("0601234567", (await manager.Get("Employe")).RowText(lastName));
 
         await manager.Post($"Employe/Delete/{id}");
         Assert.False((await manager.Get("Employe")).HasRow(lastName));

@@ -36,8 +36,8 @@ public class UserAndMessageTests(Site site)
         Assert.Contains("Role: Manager", edit.Text);
         Assert.Matches($"<option selected=\"selected\" value=\"{divisionId}\">", edit.Html);
 
-        await admin.Post($"UserData/Edit/{id}", ("DivisionId", ""), ("FirstName", "Pavel"), ("LastName", "Svoboda"), ("PhoneNumber", "602333444"), ("Description", ""));
-        Assert.Contains($"Pavel Svoboda {email} 602333444", (await admin.Get("UserData")).RowText(email));
+        await admin.Post($"UserData/Edit/{id}", ("DivisionId", ""), ("FirstName", "Pavel"), ("LastName", "Svoboda"), ("PhoneNumber", "+420602333444"), ("Description", ""));
+        Assert.Contains($"Pavel Svoboda {email} +420602333444", (await admin.Get("UserData")).RowText(email));
         Assert.DoesNotContain("selected", (await admin.Get($"UserData/Edit/{id}")).Html);
 
         Assert.Equal(HttpStatusCode.OK, (await admin.Post($"UserData/Delete/{id}")).Status);

@@ -19,7 +19,7 @@ namespace DataModel
         /// <summary>
         /// Nullable, unlike Ic, so a customer may be saved without a phone number.
         /// </summary>
-        public virtual int? PhoneNumber { get; set; }
+        public virtual string PhoneNumber { get; set; }
         public virtual string Type { get; set; }
         [Required]
         public virtual int Ic { get; set; }

@@ -16,11 +16,8 @@ namespace DataModel
         public virtual string LastName { get; set; }
         [Required]
         public virtual string Email { get; set; }
-        /// <summary>
-        /// Stored as int, so leading zeros and symbols such as plus are lost.
-        /// </summary>
         [Required]
-        public virtual int Phone { get; set; }
+        public virtual string Phone { get; set; }
         public virtual string Function { get; set; }
         public virtual string Rights { get; set; }
         [ForeignKey("Address")]

@@ -23,7 +23,7 @@ CREATE TABLE "Customer" (
     "Name" nvarchar NOT NULL,
     "FormalName" nvarchar NOT NULL,
     "Description" nvarchar,
-    "PhoneNumber" int,
+    "PhoneNumber" nvarchar,
     "Type" nvarchar,
     "Ic" int NOT NULL,
     "Dic" int,
@@ -43,7 +43,7 @@ CREATE TABLE "Employee" (
     "FirstName" nvarchar NOT NULL,
     "LastName" nvarchar NOT NULL,
     "Email" nvarchar NOT NULL,
-    "Phone" int NOT NULL,
+    "Phone" nvarchar NOT NULL,
     "Function" nvarchar,
     "Rights" nvarchar,
     "AddressId" int NOT NULL REFERENCES "Address" ("AddressId") ON DELETE CASCADE,
@@ -124,7 +124,7 @@ CREATE TABLE "UserData" (
     "Email" nvarchar NOT NULL,
     "FirstName" nvarchar NOT NULL,
     "LastName" nvarchar NOT NULL,
-    "PhoneNumber" int NOT NULL,
+    "PhoneNumber" nvarchar NOT NULL,
     "Description" nvarchar,
     "DivisionId" int REFERENCES "Division" ("DivisionId")
 );

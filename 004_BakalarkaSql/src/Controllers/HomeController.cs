@@ -110,7 +110,7 @@ namespace BakalarkaSql.Controllers
                     newUserData.Email = "admin@admin.example";
                     newUserData.FirstName = "Admin";
                     newUserData.LastName = "Admin";
-                    newUserData.PhoneNumber = 000;
+                    newUserData.PhoneNumber = "000";
 
                 }
 

@@ -48,7 +48,7 @@ namespace BakalarkaSql.Models
         public int? Dic { get; set; }
 
         [Display(ResourceType = typeof(BakalarkaResource), Name = "CustomerPhoneNumber")]
-        public int? PhoneNumber { get; set; }
+        public string PhoneNumber { get; set; }
 
         /// <summary>
         /// A bool always holds a value, so [Required] cannot force true. An unchecked box simply

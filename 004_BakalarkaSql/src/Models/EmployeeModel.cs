@@ -28,13 +28,9 @@ namespace BakalarkaSql.Models
         [Required(ErrorMessageResourceType = typeof(BakalarkaResource), ErrorMessageResourceName = "EmployeeEmailRequiredErrorMessage")]
         public string Email { get; set; }
 
-        /// <summary>
-        /// Stored as an int, so leading zeros are dropped and numbers above 2,147,483,647 fail
-        /// binding. The required message appears only for an empty field.
-        /// </summary>
         [Required(ErrorMessageResourceType = typeof(BakalarkaResource), ErrorMessageResourceName = "EmployeePhoneRequiredErrorMessage")]
         [Display(ResourceType = typeof(BakalarkaResource), Name = "EmployeePhone")]
-        public int Phone { get; set; }
+        public string Phone { get; set; }
 
         [Display(ResourceType = typeof(BakalarkaResource), Name = "EmployeeFunction")]
         public string Function { get; set; }

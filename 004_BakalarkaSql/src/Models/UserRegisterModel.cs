@@ -25,14 +25,10 @@ namespace BakalarkaSql.Models
             ErrorMessageResourceName = "UserDataLastNameRequiredErrorMessage")]
         public string LastName { get; set; }
 
-        /// <summary>
-        /// An int cannot hold leading zeros or a plus sign, and Required cannot fail on it;
-        /// non-numeric input fails at binding.
-        /// </summary>
         [Required(ErrorMessageResourceType = typeof(BakalarkaResource),
             ErrorMessageResourceName = "UserDataPhoneRequiredErrorMessage")]
         [Display(ResourceType = typeof(BakalarkaResource), Name = "UserDataPhone")]
-        public int PhoneNumber { get; set; }
+        public string PhoneNumber { get; set; }
 
         [Display(ResourceType = typeof(BakalarkaResource), Name = "UserDataDescription")]
         public string Description { get; set; }

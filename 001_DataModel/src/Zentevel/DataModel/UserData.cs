@@ -26,12 +26,8 @@ namespace Zentevel.DataModel
         [Required]
         public virtual string LastName { get; set; } //user priimek
 
-        /// <summary>
-        /// Stored as int: Required cannot reject it, leading zeros and a plus sign are lost, and
-        /// values over 2147483647 do not fit.
-        /// </summary>
         [Required]
-        public virtual int PhoneNumber { get; set; } //user stevilka telefona
+        public virtual string PhoneNumber { get; set; } //user stevilka telefona
 
         public virtual string Description { get; set; }
         
