@@ -74,6 +74,7 @@ public class CustomerTests(Site site)
         Assert.Contains("Telefon +420777888999", detail.Text);
         Assert.Contains($"value=\"{name} Nová\"", (await manager.Get($"Customer/Edit/{id}")).Html);
 
+        Assert.Equal(HttpStatusCode.NotFound, (await manager.Get($"Customer/Delete/{id}")).Status);
         Assert.Equal(HttpStatusCode.OK, (await manager.Post($"Customer/Delete/{id}")).Status);
         Assert.False((await manager.Get("Customer")).HasRow(name + " Nová"));
     }

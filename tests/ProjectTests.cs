@@ -55,6 +55,7 @@ public class ProjectTests(Site site)
         await manager.Post($"Finance/Edit/{id}", FinanceForm(name, project, "2000", payVat: true, vat: "10"));
         Assert.Equal("2200", AmountSum(await manager.Get($"Finance/Detail/{id}")));
 
+        Assert.Equal(HttpStatusCode.NotFound, (await manager.Get($"Finance/Delete/{id}")).Status);
         await manager.Post($"Finance/Delete/{id}");
         Assert.False((await manager.Get("Finance")).HasRow(name));
     }

@@ -28,6 +28,7 @@ public class TaskTests(Site site)
         await manager.Get($"OtherActivities/RemoveActivityToUser/{id}");
         Assert.DoesNotContain(user, (await manager.Get("OtherActivities")).RowText(name));
 
+        Assert.Equal(HttpStatusCode.NotFound, (await manager.Get($"OtherActivities/Delete/{id}")).Status);
         await manager.Post($"OtherActivities/Delete/{id}");
         Assert.False((await manager.Get("OtherActivities")).HasRow(name));
     }
@@ -64,6 +65,7 @@ public class TaskTests(Site site)
         Assert.DoesNotContain(user, (await manager.Get("OtherTerms")).RowText(name));
         Assert.Contains("Prosím vyberte uživatele", (await manager.AssignTerm(id, "")).Text);
 
+        Assert.Equal(HttpStatusCode.NotFound, (await manager.Get($"OtherTerms/Delete/{id}")).Status);
         await manager.Post($"OtherTerms/Delete/{id}");
         Assert.False((await manager.Get("OtherTerms")).HasRow(name));
     }

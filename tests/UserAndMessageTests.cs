@@ -112,6 +112,7 @@ public class UserAndMessageTests(Site site)
         await first.Post("Message/ReplyToMessage", ("AddressId", addressId), ("Subject", "Re: " + subject), ("MsgText", "Budu tam."));
         Assert.Contains($"{firstEmail} Re: {subject}", (await author.Get("Message")).RowText("Re: " + subject));
 
+        Assert.Equal(HttpStatusCode.NotFound, (await first.Get($"Message/DeleteMessage?msgId={messageId}")).Status);
         Assert.Equal(HttpStatusCode.OK, (await first.Post($"Message/DeleteMessage?msgId={messageId}")).Status);
         Assert.False((await first.Get("Message")).HasRow(subject));
         Assert.True((await second.Get("Message")).HasRow(subject));

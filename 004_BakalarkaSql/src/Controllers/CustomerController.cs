@@ -250,6 +250,7 @@ namespace BakalarkaSql.Controllers
             }
         }
 
+        [HttpPost]
         public ActionResult Delete(int id)
         {
             var customer = CustomerService.GetQueryable().Include(c=>c.Projets).SingleOrDefault(c=>c.CustomerId == id);

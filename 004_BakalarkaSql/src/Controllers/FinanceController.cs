@@ -213,6 +213,7 @@ namespace BakalarkaSql.Controllers
 
         }
 
+        [HttpPost]
         public ActionResult Delete(int id)
         {
             var finance = FinanceService.GetQueryable().SingleOrDefault(f => f.FinanceId == id);

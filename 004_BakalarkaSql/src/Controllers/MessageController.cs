@@ -83,6 +83,7 @@ namespace BakalarkaSql.Controllers
             return View(messages.ToList());
         }
 
+        [HttpPost]
         public ActionResult DeleteMessage(int msgId)
         {
 

@@ -208,6 +208,7 @@ namespace BakalarkaSql.Controllers
             }
         }
 
+        [HttpPost]
         public ActionResult Delete(int id)
         {
             var activity = OtherActivitiesService.GetById(id);

@@ -242,7 +242,8 @@ namespace BakalarkaSql.Controllers
             }
         }
 
-        // GET: /OtherTerms/Delete/5
+        // POST: /OtherTerms/Delete/5
+        [HttpPost]
         public ActionResult Delete(int id)
         {
             var otherTerms = OtherTermsService.GetById(id);
