@@ -30,6 +30,7 @@ public class StartTests(Site site)
     public async Task AddAdminMakesTheAdministratorOnceAndASecondCallRefuses()
     {
         Assert.Contains("Adminitrátor byl vytvořen", site.FirstAddAdminAnswer);
+        Assert.DoesNotContain(Site.AdminPassword, site.FirstAddAdminAnswer);
         var again = await new Browser(site).Get("Home/AddAdmin");
         Assert.Contains("Adminitrátor již existuje", again.Text);
         var home = await (await site.Admin()).Get("");

@@ -117,7 +117,7 @@ namespace BakalarkaSql.Controllers
                 try
                 {
 
-                    IdentityUser yo = await UserDataService.CreateUser("admin@admin.example", "PASSWORD_PLACEHOLDER", newUserData, UserRole.Admin);
+                    IdentityUser yo = await UserDataService.CreateUser("admin@admin.example", System.Web.Configuration.WebConfigurationManager.AppSettings["AdminPassword"], newUserData, UserRole.Admin);
                     UnityOfWork.Save();
                 }
                 catch (Exception ex)
@@ -125,7 +125,7 @@ namespace BakalarkaSql.Controllers
                     return Content(ex.Message);
                 }
 
-                return Content("Adminitrátor byl vytvořen. Přihlašovací údaje: admin@admin.example heslo: PASSWORD_PLACEHOLDER");
+                return Content("Adminitrátor byl vytvořen. Přihlašovací údaje: admin@admin.example heslo: podle nastavení AdminPassword ve Web.config");
             }
             catch (Exception ex)
             {
