@@ -138,8 +138,10 @@ public class CustomerTests(Site site)
         Assert.Contains($"Zákazník {customerName}", detail.Text);
         Assert.Contains("Krátká 3, 77900 Olomouc", detail.Text);
 
+        var refused = await manager.Post($"Employe/Edit/{id}", Data.ContactForm("", lastName, customer.ToString()));
+        Assert.Contains($"<option selected=\"selected\" value=\"{customer}\">{customerName}</option>", refused.Html);
         var form = Data.ContactForm("Jana", lastName, customer.ToString()).Select(f => f.Item1 == "Phone" ? ("Phone", "0601234567") : f).ToArray();
-        await manager.Post($"Employe/Edit/{id}", form);
+        await manager.Post(refused.Url.PathAndQuery, form);
         Assert.Contains("Jana", (await manager.Get("Employe?filterFirstName=Jana")).RowText(lastName));
         Assert.Contains("0601234567", (await manager.Get("Employe")).RowText(lastName));
 

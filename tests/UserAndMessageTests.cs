@@ -45,7 +45,7 @@ public class UserAndMessageTests(Site site)
     }
 
     [Fact]
-    public async Task ATakenEmailAndAMissingRoleAreRefusedWithTheirMessages()
+    public async Task ATakenEmailAMissingRoleAndAFailedSaveAreRefusedOnTheForm()
     {
         var admin = await site.Admin();
         var (email, _) = await site.NewUser("Employee");
@@ -54,6 +54,15 @@ public class UserAndMessageTests(Site site)
         var roleless = $"bezrole{Browser.Unique("").Trim()}@firma.example";
         var refused = await admin.Post("UserData/Create", UserForm(roleless, ""));
         Assert.Contains("Vyberte roli uživatele", refused.Text);
+        Assert.False((await admin.Get("UserData")).HasRow(roleless));
+
+        var manager = await site.SignedIn("Manager");
+        var division = Browser.Unique("Zrušené oddělení");
+        await manager.Post("Division/CreateDivision", ("Name", division), ("Description", ""));
+        var divisionId = (await manager.Get("Division")).IdIn(division, @"Division/Edit/(\d+)");
+        await manager.Post($"Division/Delete/{divisionId}");
+        var failed = await admin.Post("UserData/Create", UserForm(roleless, "Employee", divisionId.ToString()));
+        Assert.Equal("/UserData/Create", failed.Url.AbsolutePath);
         Assert.False((await admin.Get("UserData")).HasRow(roleless));
     }
 

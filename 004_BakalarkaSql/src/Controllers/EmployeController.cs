@@ -184,7 +184,7 @@ namespace BakalarkaSql.Controllers
             // saved.
             if (model.CustomerId == 0)
             {
-                ModelState.AddModelError("DegreeId", "Zadejte zaměstnance");
+                ModelState.AddModelError("CustomerId", "Zadejte zaměstnance");
             }
 
             if (ModelState.IsValid)
@@ -256,7 +256,7 @@ namespace BakalarkaSql.Controllers
         {
             if (model.CustomerId == 0)
             {
-                ModelState.AddModelError("DegreeId", "Zadejte zaměstnance");
+                ModelState.AddModelError("CustomerId", "Zadejte zaměstnance");
             }
             if (ModelState.IsValid)
             {
@@ -287,6 +287,12 @@ namespace BakalarkaSql.Controllers
             // The route id is the key used for lookup and update. It is copied onto the model so
             // the redisplayed form keeps pointing at the same employee.
             model.EmployeeId = id;
+            model.CustomerList = CustomerService.GetQueryable().ToList().Select(d => new SelectListItem()
+                {
+                    Text = d.Name,
+                    Value = d.CustomerId.ToString(),
+                }
+                );
             return View(model);
         }
 

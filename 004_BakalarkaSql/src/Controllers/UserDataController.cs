@@ -202,13 +202,12 @@ namespace BakalarkaSql.Controllers
                     }
 
                     UnityOfWork.Save();
+                    return RedirectToAction("Index");
                 }
                 catch (Exception ex)
                 {
                     ModelState.AddModelError(string.Empty, ex.Message);
                 }
-
-                return RedirectToAction("Index");
             }
 
             FillRoleList(model);
