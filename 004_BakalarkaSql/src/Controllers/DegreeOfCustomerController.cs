@@ -128,6 +128,8 @@ namespace BakalarkaSql.Controllers
             {
                 // The posted id, not the model's own id, chooses which tier is changed.
                 var degreeOfCustomer = DegreeOfCustomerService.GetById(id);
+                if (degreeOfCustomer == null)
+                    return HttpNotFound();
 
                 degreeOfCustomer.Name = model.Name;
                 degreeOfCustomer.Description = model.Description;

@@ -152,6 +152,8 @@ namespace BakalarkaSql.Controllers
         public ActionResult Delete(int id)
         {
             var division = DivisionService.GetById(id);
+            if (division == null)
+                return HttpNotFound();
 
             // Unlike tiers, divisions are deleted without any check that something still uses
             // them.

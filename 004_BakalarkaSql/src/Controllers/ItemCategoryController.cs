@@ -111,9 +111,10 @@ namespace BakalarkaSql.Controllers
         [HttpPost]
         public ActionResult Delete(int id)
         {
-            // The result of GetById is passed straight to Delete without a null check, and the
-            // response always reports success.
+            // An unknown id answers not found; otherwise the category is deleted.
             var item = ItemCategoryService.GetById(id);
+            if (item == null)
+                return HttpNotFound();
             ItemCategoryService.Delete(item);
             UnityOfWork.Save();
             return Json(new { success = true });

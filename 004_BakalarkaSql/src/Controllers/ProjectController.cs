@@ -269,6 +269,8 @@ namespace BakalarkaSql.Controllers
                 // The project is reloaded by the route id, not by any id in the posted model, and
                 // each editable field is copied over one by one.
                 var projectItem = ProjectService.GetById(id);
+                if (projectItem == null)
+                    return HttpNotFound();
 
                 projectItem.Name = model.Name;
                 projectItem.Description = model.Description;

@@ -251,6 +251,8 @@ namespace BakalarkaSql.Controllers
             if (ModelState.IsValid)
             {
                 UserData userData = UserService.GetById(id);
+                if (userData == null)
+                    return HttpNotFound();
 
                 userData.FirstName = model.FirstName;
                 userData.LastName = model.LastName;
