@@ -11,6 +11,12 @@ public static class Data
         return (await manager.Get("DegreeOfCustomer?filterName=" + Escape(name))).IdIn(name, @"DegreeOfCustomer/Edit/(\d+)");
     }
 
+    public static async Task<int> NewDivision(this Browser manager, string name)
+    {
+        await manager.Post("Division/CreateDivision", ("Name", name), ("Description", ""));
+        return (await manager.Get("Division")).IdIn(name, @"Division/Edit/(\d+)");
+    }
+
     public static (string, string)[] CustomerForm(string name, string tierId) =>
     [
         ("Name", name), ("FormalName", name + " s.r.o."), ("Description", "Odběratel"), ("Type", "firma"), ("Ic", "12345678"),

@@ -21,9 +21,7 @@ public class UserAndMessageTests(Site site)
     {
         var admin = await site.Admin();
         var manager = await site.SignedIn("Manager");
-        var division = Browser.Unique("Obchod");
-        await manager.Post("Division/CreateDivision", ("Name", division), ("Description", ""));
-        var divisionId = (await manager.Get("Division")).IdIn(division, @"Division/Edit/(\d+)");
+        var divisionId = await manager.NewDivision(Browser.Unique("Obchod"));
         var email = $"petr{Browser.Unique("").Trim()}@firma.example";
 
         await admin.Post("UserData/Create", UserForm(email, "Manager", divisionId.ToString()));
@@ -57,9 +55,7 @@ public class UserAndMessageTests(Site site)
         Assert.False((await admin.Get("UserData")).HasRow(roleless));
 
         var manager = await site.SignedIn("Manager");
-        var division = Browser.Unique("Zrušené oddělení");
-        await manager.Post("Division/CreateDivision", ("Name", division), ("Description", ""));
-        var divisionId = (await manager.Get("Division")).IdIn(division, @"Division/Edit/(\d+)");
+        var divisionId = await manager.NewDivision(Browser.Unique("Zrušené oddělení"));
         await manager.Post($"Division/Delete/{divisionId}");
         var failed = await admin.Post("UserData/Create", UserForm(roleless, "Employee", divisionId.ToString()));
         Assert.Equal("/UserData/Create", failed.Url.AbsolutePath);
