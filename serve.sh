@@ -1,9 +1,9 @@
 #!/bin/sh
-# Serves the built site (004_BakalarkaSql/src, or $SITE) on http://127.0.0.1:$PORT (8080 unless
+# Serves the built site (BakalarkaSql/src, or $SITE) on http://127.0.0.1:$PORT (8080 unless
 # set) through nginx and fastcgi-mono-server4, which stand in for IIS here. Ctrl+C stops both.
 set -e
 root=$(cd "$(dirname "$0")" && pwd)
-site=$(cd "${SITE:-$root/004_BakalarkaSql/src}" && pwd)
+site=$(cd "${SITE:-$root/BakalarkaSql/src}" && pwd)
 port=${PORT:-8080}
 fcgi_port=${FCGI_PORT:-$((port + 1))}
 run=${RUN_DIR:-$(mktemp -d)}

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests;
 
 /// <summary>
-/// The built site (004_BakalarkaSql/src), copied without its database and served by serve.sh on
+/// The built site (BakalarkaSql/src), copied without its database and served by serve.sh on
 /// free loopback ports, so that it starts with a fresh database; shared by all the tests.
 /// </summary>
 public sealed class Site : IDisposable
@@ -33,7 +33,7 @@ public sealed class Site : IDisposable
             root = Path.GetDirectoryName(root) ?? throw new InvalidOperationException("Bakalarka.slnx not found");
         work = Directory.CreateTempSubdirectory("bakalarka-tests-").FullName;
         var site = Path.Combine(work, "site");
-        Copy(Path.Combine(root, "004_BakalarkaSql", "src"), site);
+        Copy(Path.Combine(root, "BakalarkaSql", "src"), site);
         if (nativeLibraryInBin)
             File.Copy(Path.Combine(site, "bin", "native", "SQLite.Interop.dll"), Path.Combine(site, "bin", "SQLite.Interop.dll"));
 
