@@ -18,20 +18,20 @@ namespace Services
 		protected UserManager<IdentityUser> UserManager { get; private set; }
 		protected RoleManager<IdentityRole> RoleManager { get; private set; }
 		protected IRepository<UserData> UserDataRepository { get; private set; }
-		protected IUnityOfWork UnityOfWork { get; private set; }
+		protected IUnitOfWork UnitOfWork { get; private set; }
 		protected IMessageService MessageService { get; private set; }
 		protected IdentityDbContext<IdentityUser> IdentityDbContext { get; private set; }
 		public UserDataService(
 			UserManager<IdentityUser> userManager, 
 			RoleManager<IdentityRole> roleManager,
 			IRepository<UserData> userDataRepository,
-			IUnityOfWork unityOfWork,
+			IUnitOfWork unitOfWork,
 			IMessageService messageService,
 			IdentityDbContext<IdentityUser> identityDbContext)
 		{
 			IdentityDbContext = identityDbContext;
 			MessageService = messageService;
-			UnityOfWork = unityOfWork;
+			UnitOfWork = unitOfWork;
 			UserDataRepository = userDataRepository;
 			RoleManager = roleManager;
 			UserManager = userManager;
@@ -193,7 +193,7 @@ namespace Services
 			// The profile and its dependents are saved before any Identity rows are touched. If a
 			// later step throws, the profile is already gone while the login account remains.
 			UserDataRepository.Delete(userData);
-			UnityOfWork.Save();
+			UnitOfWork.Save();
 
 			var userClaim = IdentityDbContext.Set<IdentityUserClaim>();
 			var userLogins = IdentityDbContext.Set<IdentityUserLogin>();

@@ -17,17 +17,17 @@ namespace BakalarkaSql.Controllers
     [UserRoleName]
     public class CustomerController : Controller
     {
-        public CustomerController(ICustomerService customerService, IUnityOfWork unityOfWork, IDegreeOfCustomerService degreeOfCustomerService, IAddressService addressService, IProjectService projectService)
+        public CustomerController(ICustomerService customerService, IUnitOfWork unitOfWork, IDegreeOfCustomerService degreeOfCustomerService, IAddressService addressService, IProjectService projectService)
         {
             this.DegreeOfCustomerService = degreeOfCustomerService;
-            this.UnityOfWork = unityOfWork;
+            this.UnitOfWork = unitOfWork;
             this.CustomerService = customerService;
             this.AddressService = addressService;
             this.ProjectService = projectService;
         }
 
         protected ICustomerService CustomerService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected IDegreeOfCustomerService DegreeOfCustomerService { get; private set; }
         protected IAddressService AddressService { get; private set; }
         protected IProjectService ProjectService { get; private set; }
@@ -150,7 +150,7 @@ namespace BakalarkaSql.Controllers
                 customer.DegreeOfCustomerId = model.DegreeId;
                 customer.Address = address;
                 CustomerService.Insert(customer);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -235,7 +235,7 @@ namespace BakalarkaSql.Controllers
                 customer.Address.Zip = model.Zip;
 
                 CustomerService.Update(customer);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -262,7 +262,7 @@ namespace BakalarkaSql.Controllers
 
             CustomerService.DeleteCustomer(customer);
 
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             return Json(new { Result = true });
         }
 

@@ -20,12 +20,12 @@ namespace BakalarkaSql.Controllers
     public class DegreeOfCustomerController : Controller
     {
         private IDegreeOfCustomerService _degreeOfCustomerService;
-        private IUnityOfWork _unityOfWork;
+        private IUnitOfWork _unitOfWork;
 
-        public DegreeOfCustomerController(IDegreeOfCustomerService degreeOfCustomerService, IUnityOfWork unityOfWork)
+        public DegreeOfCustomerController(IDegreeOfCustomerService degreeOfCustomerService, IUnitOfWork unitOfWork)
         {
             this.DegreeOfCustomerService = degreeOfCustomerService;
-            this.UnityOfWork = unityOfWork;
+            this.UnitOfWork = unitOfWork;
         }
 
         protected IDegreeOfCustomerService DegreeOfCustomerService
@@ -34,10 +34,10 @@ namespace BakalarkaSql.Controllers
             private set => _degreeOfCustomerService = value;
         }
 
-        protected IUnityOfWork UnityOfWork
+        protected IUnitOfWork UnitOfWork
         {
-            get { return _unityOfWork; }
-            private set { _unityOfWork = value; }
+            get { return _unitOfWork; }
+            private set { _unitOfWork = value; }
         }
 
         public ActionResult Index(string sort, string filterName)
@@ -98,7 +98,7 @@ namespace BakalarkaSql.Controllers
                 Mapper.DynamicMap(model, degreeOfCustomer);
 
                 DegreeOfCustomerService.Insert(degreeOfCustomer);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -135,7 +135,7 @@ namespace BakalarkaSql.Controllers
                 degreeOfCustomer.Description = model.Description;
 
                 DegreeOfCustomerService.Update(degreeOfCustomer);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
 
                 return RedirectToAction("Index");
             }
@@ -169,7 +169,7 @@ namespace BakalarkaSql.Controllers
             }
 
             DegreeOfCustomerService.Delete(degreeOfCustomer);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             // Success is reported as JSON, so the caller is expected to be a script rather than a
             // page navigation.

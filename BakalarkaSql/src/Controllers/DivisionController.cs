@@ -19,11 +19,11 @@ namespace BakalarkaSql.Controllers
     public class DivisionController : Controller
     {
         private IDivisionService _divisionService;
-        private IUnityOfWork _unityOfWork;
+        private IUnitOfWork _unitOfWork;
 
-        public DivisionController(IDivisionService divisionService, IUnityOfWork unityOfWork)
+        public DivisionController(IDivisionService divisionService, IUnitOfWork unitOfWork)
         {
-            this.UnityOfWork = unityOfWork;
+            this.UnitOfWork = unitOfWork;
             this.DivisionService = divisionService;
         }
 
@@ -33,10 +33,10 @@ namespace BakalarkaSql.Controllers
             private set => _divisionService = value;
         }
 
-        protected IUnityOfWork UnityOfWork
+        protected IUnitOfWork UnitOfWork
         {
-            get { return _unityOfWork; }
-            private set { _unityOfWork = value; }
+            get { return _unitOfWork; }
+            private set { _unitOfWork = value; }
         }
 
         public ActionResult Index(string sort, string filterName)
@@ -95,7 +95,7 @@ namespace BakalarkaSql.Controllers
                 Mapper.DynamicMap(model, division);
 
                 DivisionService.Insert(division);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -136,7 +136,7 @@ namespace BakalarkaSql.Controllers
                 division.Name = model.Name;
                 division.Description = model.Description;
                 DivisionService.Update(division);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -158,7 +158,7 @@ namespace BakalarkaSql.Controllers
             // Unlike tiers, divisions are deleted without any check that something still uses
             // them.
             DivisionService.Delete(division);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             return Json(new { success = true });
         }

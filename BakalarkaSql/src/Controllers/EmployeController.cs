@@ -22,14 +22,14 @@ namespace BakalarkaSql.Controllers
     {
         private IEmployeeService _employeeService;
         private ICustomerService _customerService;
-        private IUnityOfWork _unityOfWork;
+        private IUnitOfWork _unitOfWork;
         private IAddressService _addressService;
 
-        public EmployeController(IEmployeeService employeeService, IUnityOfWork unityOfWork,ICustomerService customerService,IAddressService addressService)
+        public EmployeController(IEmployeeService employeeService, IUnitOfWork unitOfWork,ICustomerService customerService,IAddressService addressService)
         {
             AddressService = addressService;
             CustomerService = customerService;
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             EmployeeService = employeeService;
         }
 
@@ -45,10 +45,10 @@ namespace BakalarkaSql.Controllers
             private set { _customerService = value; }
         }
 
-        protected IUnityOfWork UnityOfWork
+        protected IUnitOfWork UnitOfWork
         {
-            get { return _unityOfWork; }
-            private set { _unityOfWork = value; }
+            get { return _unitOfWork; }
+            private set { _unitOfWork = value; }
         }
 
         protected IAddressService AddressService
@@ -201,7 +201,7 @@ namespace BakalarkaSql.Controllers
                 employee.Address = address;
 
                 EmployeeService.Insert(employee);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
 
                 return RedirectToAction("Index");
             }
@@ -281,7 +281,7 @@ namespace BakalarkaSql.Controllers
                 employee.Address.Zip = model.Zip;
 
                 EmployeeService.Update(employee);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             // The route id is the key used for lookup and update. It is copied onto the model so
@@ -308,7 +308,7 @@ namespace BakalarkaSql.Controllers
             }
 
             EmployeeService.Delete(employee);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             // The JSON reply is meant for a script caller rather than a page redirect. It is only
             // sent after Save has committed the delete.
             return Json(new { success = true });

@@ -24,10 +24,10 @@ namespace BakalarkaSql.Controllers
         public FinanceController(
             IFinanceService financeService, 
             IProjectService projectService,
-            IUnityOfWork unityOfWork
+            IUnitOfWork unitOfWork
             )
         {
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             ProjectService = projectService;
             FinanceService = financeService;
         }
@@ -37,7 +37,7 @@ namespace BakalarkaSql.Controllers
 
         protected IFinanceService FinanceService { get; private set; }
         protected IProjectService ProjectService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
 
 
         #endregion
@@ -140,7 +140,7 @@ namespace BakalarkaSql.Controllers
 
                 financeAssignment.ProjectId = model.ProjectId;
                 FinanceService.Insert(financeAssignment);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
 
                 return RedirectToAction("Index");
             }
@@ -199,7 +199,7 @@ namespace BakalarkaSql.Controllers
                 finance.ProjectId = model.ProjectId;
 
                 FinanceService.Update(finance);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
 
                 return RedirectToAction("Index");
 
@@ -220,7 +220,7 @@ namespace BakalarkaSql.Controllers
             if (finance == null)
                 throw new NullReferenceException("Finance nenalezeny");
             FinanceService.Delete(finance);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             return Json(new JsonResultModel<bool>(true), JsonRequestBehavior.AllowGet);
 

@@ -21,9 +21,9 @@ namespace BakalarkaSql.Controllers
         /// <summary>
         /// Initialize this with constructor.
         /// </summary>
-        public HomeController(IUserDataService userDataService, IUserService userService, Zentevel.Repository.IUnityOfWork unityOfWork)
+        public HomeController(IUserDataService userDataService, IUserService userService, Zentevel.Repository.IUnitOfWork unitOfWork)
         {
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             UserService = userService;
             UserDataService = userDataService;
         }
@@ -39,9 +39,9 @@ namespace BakalarkaSql.Controllers
         protected IUserService UserService { get; private set; }
 
         /// <summary>
-        /// Return UnityOfWork
+        /// Return UnitOfWork
         /// </summary>
-        protected Zentevel.Repository.IUnityOfWork UnityOfWork { get; private set; }
+        protected Zentevel.Repository.IUnitOfWork UnitOfWork { get; private set; }
 
         public ActionResult Index()
         {    
@@ -118,7 +118,7 @@ namespace BakalarkaSql.Controllers
                 {
 
                     IdentityUser yo = await UserDataService.CreateUser("admin@admin.example", System.Web.Configuration.WebConfigurationManager.AppSettings["AdminPassword"], newUserData, UserRole.Admin);
-                    UnityOfWork.Save();
+                    UnitOfWork.Save();
                 }
                 catch (Exception ex)
                 {

@@ -18,15 +18,15 @@ namespace BakalarkaSql.Controllers
     {
         #region Private fields
         private IInvoiceService _invoiceService;
-        private IUnityOfWork _unityOfWork;
+        private IUnitOfWork _unitOfWork;
         private IProjectService _projectService;
         #endregion
 
         #region Constructors
-        public InvoiceController(IInvoiceService invoiceService, IUnityOfWork unityOfWork, IProjectService projectService)
+        public InvoiceController(IInvoiceService invoiceService, IUnitOfWork unitOfWork, IProjectService projectService)
         {
             ProjectService = projectService;
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             InvoiceService = invoiceService;
             
         }
@@ -39,10 +39,10 @@ namespace BakalarkaSql.Controllers
             private set { _invoiceService = value; }
         }
 
-        protected IUnityOfWork UnityOfWork
+        protected IUnitOfWork UnitOfWork
         {
-            get { return _unityOfWork; }
-            private set { _unityOfWork = value; }
+            get { return _unitOfWork; }
+            private set { _unitOfWork = value; }
         }
 
         protected IProjectService ProjectService
@@ -184,7 +184,7 @@ namespace BakalarkaSql.Controllers
                 project.Invoice = invoice;
                 ProjectService.Update(project);
 
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
 
@@ -269,7 +269,7 @@ namespace BakalarkaSql.Controllers
                 }
 
                 InvoiceService.Update(invoice);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
 
@@ -303,7 +303,7 @@ namespace BakalarkaSql.Controllers
             Project p = invoice.Projets.FirstOrDefault();
             if (p != null) p.InvoiceId = null;
             InvoiceService.Delete(invoice);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             return Json(new JsonResultModel<bool>(true));
         }

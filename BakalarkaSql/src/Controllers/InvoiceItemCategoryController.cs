@@ -15,15 +15,15 @@ namespace BakalarkaSql.Controllers
     [Authorize( Roles = "Manager" )]
     public class InvoiceItemCategoryController : Controller
     {
-        public InvoiceItemCategoryController( IItemCategoryService itemCategoryService, IUnityOfWork unityOfWork, IInvoicedItemService invoicedItemService )
+        public InvoiceItemCategoryController( IItemCategoryService itemCategoryService, IUnitOfWork unitOfWork, IInvoicedItemService invoicedItemService )
         {
             InvoicedItemService = invoicedItemService;
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             ItemCategoryService = itemCategoryService;
     }
 
         protected IItemCategoryService ItemCategoryService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected IInvoicedItemService InvoicedItemService { get; private set; }
 
         public ActionResult Index( string sort, string filterName )
@@ -81,7 +81,7 @@ namespace BakalarkaSql.Controllers
                 // it is inserted.
                 Mapper.DynamicMap( model, invoicedItem );
                 ItemCategoryService.Insert( invoicedItem );
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction( "Index" );
             }
 
@@ -119,7 +119,7 @@ namespace BakalarkaSql.Controllers
                 category.Description = model.Description;
 
                 ItemCategoryService.Update( category );
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction( "Index" );
             }
             else
@@ -145,7 +145,7 @@ namespace BakalarkaSql.Controllers
                 throw new Exception( "Tuto kategorii nelze smazat, je používána prvky faktury." );
 
             ItemCategoryService.Delete( category );
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             // The client gets true only when the delete is saved.
             return Json( new JsonResultModel<bool>( true ) );

@@ -15,18 +15,18 @@ namespace BakalarkaSql.Controllers
     public class InvoiceItemController : Controller
     {
         protected IInvoicedItemService InvoicedItemService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected IInvoiceService InvoiceService { get; private set; }
         protected IItemCategoryService ItemCategoryService { get; private set; }
 
         public InvoiceItemController(IInvoicedItemService invoicedItemService,
-            IUnityOfWork unityOfWork,
+            IUnitOfWork unitOfWork,
             IInvoiceService invoiceService,
             IItemCategoryService itemCategoryService)
         {
             this.ItemCategoryService = itemCategoryService;
             this.InvoiceService = invoiceService;
-            this.UnityOfWork = unityOfWork;
+            this.UnitOfWork = unitOfWork;
             this.InvoicedItemService = invoicedItemService;
         }
 
@@ -156,7 +156,7 @@ namespace BakalarkaSql.Controllers
                 InvoicedItemService.Insert(invoiceItem);
                 // Nothing is written until the unit of work saves. Insert alone only stages the
                 // row.
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             // The select lists are not posted back, so they are rebuilt before the form is shown
@@ -233,7 +233,7 @@ namespace BakalarkaSql.Controllers
 
                 // Changes are persisted only by the Save call that follows.
                 this.InvoicedItemService.Update(invoice);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             // The route id is put back on the model so the redisplayed form still refers to the
@@ -262,7 +262,7 @@ namespace BakalarkaSql.Controllers
             }
             // The removal is staged by the service and committed by Save on the next line.
             this.InvoicedItemService.Delete(invoiceItem);
-            this.UnityOfWork.Save();
+            this.UnitOfWork.Save();
             // The caller gets a JSON result with true once the save succeeds. A missing id throws
             // before this point.
             return this.Json(new JsonResultModel<bool>(true));

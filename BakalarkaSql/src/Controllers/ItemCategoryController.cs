@@ -15,14 +15,14 @@ namespace BakalarkaSql.Controllers
     [UserRoleName]
     public class ItemCategoryController : Controller
     {
-        public ItemCategoryController(IItemCategoryService itemCategoryService, IUnityOfWork unityOfWork)
+        public ItemCategoryController(IItemCategoryService itemCategoryService, IUnitOfWork unitOfWork)
         {
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             ItemCategoryService = itemCategoryService;
         }
 
         protected IItemCategoryService ItemCategoryService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
 
         public ActionResult Index()
         {
@@ -54,7 +54,7 @@ namespace BakalarkaSql.Controllers
                 // reaches the database until Save.
                 Mapper.DynamicMap(model, result);
                 ItemCategoryService.Insert(result);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             return View(model);
@@ -99,7 +99,7 @@ namespace BakalarkaSql.Controllers
                 item.Name = model.Name;
                 item.Description = model.Description;
                 ItemCategoryService.Update(item);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             // The id comes from the route, not the posted form, so it is copied back into the
@@ -116,7 +116,7 @@ namespace BakalarkaSql.Controllers
             if (item == null)
                 return HttpNotFound();
             ItemCategoryService.Delete(item);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             return Json(new { success = true });
         }
     }

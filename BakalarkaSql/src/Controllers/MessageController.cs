@@ -22,11 +22,11 @@ namespace BakalarkaSql.Controllers
         protected IMessageService MessageService { get; private set; }
         protected IUserService UserService { get; private set; }
         protected IUserDataService UserDataService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
 
-        public MessageController(IMessageService messageService,IUserService userService,IUserDataService userDataService, IUnityOfWork unityOfWork)
+        public MessageController(IMessageService messageService,IUserService userService,IUserDataService userDataService, IUnitOfWork unitOfWork)
         {
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             UserDataService = userDataService;
             UserService = userService;
             MessageService = messageService;
@@ -97,7 +97,7 @@ namespace BakalarkaSql.Controllers
                 var msg = MessageService.GetById(msgId);
                 if (msg == null) throw  new NullReferenceException("Zpráva nenalazena");
                 MessageService.Delete(msg);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return Json(new JsonResultModel<bool>(true));
             }
 
@@ -132,7 +132,7 @@ namespace BakalarkaSql.Controllers
             if (dbMessage.UserDataId == loguser.UserDataId)
             {
                 dbMessage.Readed = true;
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 ViewData.Add("incomeMsg", true);
                 var reMsg = new ReplyMessageModel()
                 {
@@ -185,7 +185,7 @@ namespace BakalarkaSql.Controllers
             dbMessage.AuthorName = user.Email;
             dbMessage.AuthorId = user.UserDataId;
             MessageService.Insert(dbMessage);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             return RedirectToAction("Index");
         }
@@ -220,7 +220,7 @@ namespace BakalarkaSql.Controllers
                     MessageService.Insert(dbMessage);
                 }
 
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
 

@@ -26,18 +26,18 @@ namespace BakalarkaSql.Controllers
     [Authorize(Roles = "Admin, Manager, Employee")]
     public class MyTasksController : Controller
     {
-        public MyTasksController(IUnityOfWork unityOfWork, IOtherActivitiesService otherActivitiesService, IUserDataService userDataService, IUserService userService, IProjectService projectService) 
+        public MyTasksController(IUnitOfWork unitOfWork, IOtherActivitiesService otherActivitiesService, IUserDataService userDataService, IUserService userService, IProjectService projectService) 
         {
             ProjectService = projectService;
             UserService = userService;
             UserDataService = userDataService;
             OtherActivitiesService = otherActivitiesService;
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
         }
         protected IUserService UserService { get; private set; }
         protected IUserDataService UserDataService { get; private set; }
         protected IOtherActivitiesService OtherActivitiesService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected IProjectService ProjectService { get; private set; }
 
 
@@ -158,7 +158,7 @@ namespace BakalarkaSql.Controllers
 
             actyvity.Done = true;
             OtherActivitiesService.Update(actyvity);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             // Completing a task returns to the open list, where the task no longer appears.
             return RedirectToAction("Index");
@@ -183,7 +183,7 @@ namespace BakalarkaSql.Controllers
 
             actyvity.Done = false;
             OtherActivitiesService.Update(actyvity);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             
             // Reopening a task returns to the finished list, where the task no longer appears.
             return RedirectToAction("CompletedTask");

@@ -15,15 +15,15 @@ namespace BakalarkaSql.Controllers
     public class OtherActivitiesController : Controller
     {
         protected IOtherActivitiesService OtherActivitiesService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected Bakalarka.DatabaseEntry.IUserService UserService { get; private set; }
         protected IProjectService ProjectService { get; private set; }
 
-        public OtherActivitiesController(IOtherActivitiesService otherActivitiesService, IUnityOfWork unityOfWork, Bakalarka.DatabaseEntry.IUserService userService, IProjectService projectService)
+        public OtherActivitiesController(IOtherActivitiesService otherActivitiesService, IUnitOfWork unitOfWork, Bakalarka.DatabaseEntry.IUserService userService, IProjectService projectService)
         {
             ProjectService = projectService;
             UserService = userService;
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             OtherActivitiesService = otherActivitiesService;
         }
 
@@ -134,7 +134,7 @@ namespace BakalarkaSql.Controllers
                 AutoMapper.Mapper.DynamicMap(model, activity);
                 activity.ProjectId = model.ProjectId;
                 OtherActivitiesService.Insert(activity);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -193,7 +193,7 @@ namespace BakalarkaSql.Controllers
                 activity.Estimate = model.Estimate;
                 activity.ProjectId = model.ProjectId;
                 OtherActivitiesService.Update(activity);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -216,7 +216,7 @@ namespace BakalarkaSql.Controllers
                throw new NullReferenceException("Aktivita nenalezena!");
 
             OtherActivitiesService.Delete(activity);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             return Json(new { success = true });
         }
 
@@ -255,7 +255,7 @@ namespace BakalarkaSql.Controllers
 
                 activity.UserDataId = model.UserDataId;
                 OtherActivitiesService.Update(activity);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -277,7 +277,7 @@ namespace BakalarkaSql.Controllers
 
             activity.UserDataId = null;
             OtherActivitiesService.Update(activity);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             return RedirectToAction("Index");
         }
     }

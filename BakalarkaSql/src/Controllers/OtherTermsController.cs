@@ -19,15 +19,15 @@ namespace BakalarkaSql.Controllers
     public class OtherTermsController : Controller
     {
         protected IOtherTermsService OtherTermsService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected IProjectService ProjectService { get; private set; }
         protected IUserService UserService { get; private set; }
 
-        public OtherTermsController(IOtherTermsService otherTermsService, IUnityOfWork unityOfWork, IProjectService projectService, IUserService userService)
+        public OtherTermsController(IOtherTermsService otherTermsService, IUnitOfWork unitOfWork, IProjectService projectService, IUserService userService)
         {
             this.UserService = userService;
             this.ProjectService = projectService;
-            this.UnityOfWork = unityOfWork;
+            this.UnitOfWork = unitOfWork;
             this.OtherTermsService = otherTermsService;
         }
 
@@ -148,7 +148,7 @@ namespace BakalarkaSql.Controllers
                 otherTerms.Date = otherTerms.Date.AddMinutes(model.Time.Minute);
                 otherTerms.Date = otherTerms.Date.AddSeconds(model.Time.Second);
                 OtherTermsService.Insert(otherTerms);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -222,7 +222,7 @@ namespace BakalarkaSql.Controllers
                 otherTerms.Date = otherTerms.Date.AddSeconds(model.Time.Second);
                 otherTerms.ProjectId = model.ProjectId;
                 OtherTermsService.Update(otherTerms);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             else
@@ -252,7 +252,7 @@ namespace BakalarkaSql.Controllers
                 throw new NullReferenceException("Termín nenalezen!");
             }
             OtherTermsService.Delete(otherTerms);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             return Json(new {Success = true});
         }
 
@@ -295,7 +295,7 @@ namespace BakalarkaSql.Controllers
                 }
                 term.UserDataId = model.UserDataId;
                 OtherTermsService.Update(term);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
             }
             ModelState.AddModelError("UserDataId", "Prosím vyberte uživatele");
@@ -319,7 +319,7 @@ namespace BakalarkaSql.Controllers
             }
             ot.UserDataId = null;
             OtherTermsService.Update(ot);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             return RedirectToAction("Index");
         }
     }

@@ -24,17 +24,17 @@ namespace BakalarkaSql.Controllers
         /// All services come from the constructor, and the unit of work is the one object that
         /// commits their changes.
         /// </summary>
-        public ProjectController(IProjectService projectService, IUnityOfWork unityOfWork, ICustomerService customerService, IFinanceService financeService, IInvoiceService invoiceService)
+        public ProjectController(IProjectService projectService, IUnitOfWork unitOfWork, ICustomerService customerService, IFinanceService financeService, IInvoiceService invoiceService)
         {
             ProjectService = projectService;
-            UnityOfWork = unityOfWork;
+            UnitOfWork = unitOfWork;
             CustomerService = customerService;
             FinanceService = financeService;
             InvoiceService = invoiceService;
         }
 
         protected IProjectService ProjectService { get; private set; }
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
         protected ICustomerService CustomerService { get; private set; }
         protected IFinanceService FinanceService { get; private set; }
         protected IInvoiceService InvoiceService { get; private set; }
@@ -197,7 +197,7 @@ namespace BakalarkaSql.Controllers
 
                 ProjectService.Insert(projectItem);
                 // Nothing reaches the database until the unit of work saves.
-                UnityOfWork.Save();
+                UnitOfWork.Save();
                 return RedirectToAction("Index");
 
             }
@@ -289,7 +289,7 @@ namespace BakalarkaSql.Controllers
                 projectItem.CustomerId = model.CustomerId;
 
                 ProjectService.Update(projectItem);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
 
                 return RedirectToAction("Index");
 
@@ -318,7 +318,7 @@ namespace BakalarkaSql.Controllers
                 throw new NullReferenceException("Projekt nenalezen!");
             }
             ProjectService.DeleteProject(project.ProjectId);
-            UnityOfWork.Save();
+            UnitOfWork.Save();
             // A JSON result is returned instead of a redirect, so this action expects a script
             // caller that reads the JsonResultModel flag.
             return Json(new JsonResultModel<bool>(true));

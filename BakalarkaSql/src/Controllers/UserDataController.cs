@@ -27,7 +27,7 @@ namespace BakalarkaSql.Controllers
 
         protected IUserService UserService { get; private set; }
 
-        protected IUnityOfWork UnityOfWork { get; private set; }
+        protected IUnitOfWork UnitOfWork { get; private set; }
 
         protected IDivisionService DivisionService { get; private set; }
 
@@ -35,11 +35,11 @@ namespace BakalarkaSql.Controllers
         #endregion Properties
 
         #region Constructors
-        public UserDataController(IUserDataService userDataService, IUnityOfWork unityOfWork, IUserService userService,IDivisionService divisionService)
+        public UserDataController(IUserDataService userDataService, IUnitOfWork unitOfWork, IUserService userService,IDivisionService divisionService)
         {
             this.DivisionService = divisionService;
             this.UserService = userService;
-            this.UnityOfWork = unityOfWork;
+            this.UnitOfWork = unitOfWork;
             this.UserDataService = userDataService;
         }
         #endregion Constructors
@@ -201,7 +201,7 @@ namespace BakalarkaSql.Controllers
                         user = await UserDataService.CreateUser(userData.Email, model.Password, userData, UserRole.Manager);
                     }
 
-                    UnityOfWork.Save();
+                    UnitOfWork.Save();
                     return RedirectToAction("Index");
                 }
                 catch (Exception ex)
@@ -269,7 +269,7 @@ namespace BakalarkaSql.Controllers
                 }
 
                 UserService.Update(userData);
-                UnityOfWork.Save();
+                UnitOfWork.Save();
 
                 return RedirectToAction("Index");
             }
@@ -301,7 +301,7 @@ namespace BakalarkaSql.Controllers
             }
 
             UserDataService.DeleteUser(userData.UserId);    //  odstranit z asp tables
-            UnityOfWork.Save();
+            UnitOfWork.Save();
 
             return Json(new
             {

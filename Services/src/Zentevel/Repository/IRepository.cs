@@ -3,7 +3,7 @@ using System.Linq;
 namespace Zentevel.Repository
 {
     /// <summary>
-    /// Data access to one entity type; changes are written by IUnityOfWork.Save.
+    /// Data access to one entity type; changes are written by IUnitOfWork.Save.
     /// </summary>
     public interface IRepository<T> where T : class
     {

@@ -3,7 +3,7 @@ namespace Zentevel.Repository
     /// <summary>
     /// Writes the changes of every repository of the request at once.
     /// </summary>
-    public interface IUnityOfWork
+    public interface IUnitOfWork
     {
         void Save();
     }

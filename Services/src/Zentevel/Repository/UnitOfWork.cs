@@ -4,11 +4,11 @@ using Zentevel.DependecyInterface;
 namespace Zentevel.Repository
 {
     /// <summary>
-    /// IUnityOfWork over the request's DbContext, the one that the repositories share.
+    /// IUnitOfWork over the request's DbContext, the one that the repositories share.
     /// </summary>
-    public class UnityOfWork : IUnityOfWork, IDependency
+    public class UnitOfWork : IUnitOfWork, IDependency
     {
-        public UnityOfWork(DbContext dbContext)
+        public UnitOfWork(DbContext dbContext)
         {
             DbContext = dbContext;
         }
