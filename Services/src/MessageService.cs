@@ -1,5 +1,5 @@
 using DataModel;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 using Zentevel.Repository;
 using System.Data.Entity;
 

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Linq.Expressions;
 using Zentevel.DataModel;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 using Zentevel.Repository;
 using Microsoft.AspNet.Identity;
 using Microsoft.AspNet.Identity.EntityFramework;

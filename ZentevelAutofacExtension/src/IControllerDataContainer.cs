@@ -1,5 +1,5 @@
 using System.Web.Mvc;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 
 namespace Zentevel.AutofacExtension
 {

@@ -1,4 +1,4 @@
-namespace Zentevel.DependecyInterface
+namespace Zentevel.DependencyInterface
 {
     /// <summary>
     /// Marker of the types that RegisterDependencyModule registers against their interfaces, one

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Linq;
 using System.IO;
 using Autofac;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 
 namespace Zentevel.AutofacExtension
 {

@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using Zentevel.DataModel;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 using Microsoft.AspNet.Identity.EntityFramework;
 
 namespace Bakalarka.DatabaseEntry

@@ -1,5 +1,5 @@
 using Zentevel.DataModel;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 using Zentevel.Repository;
 
 namespace Bakalarka.DatabaseEntry

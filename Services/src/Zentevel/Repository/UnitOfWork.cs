@@ -1,5 +1,5 @@
 using System.Data.Entity;
-using Zentevel.DependecyInterface;
+using Zentevel.DependencyInterface;
 
 namespace Zentevel.Repository
 {
