@@ -33,7 +33,7 @@ namespace DataModel
         [ForeignKey("Address")]
         public virtual int AddressId { get; set; }
         public virtual Address Address { get; set; }
-        public virtual ICollection<Project> Projets { get; set; }
+        public virtual ICollection<Project> Projects { get; set; }
 
 
 

@@ -26,7 +26,7 @@ namespace DataModel
         /// Navigation collections stay null after a query unless included, since lazy loading is
         /// off.
         /// </summary>
-        public virtual ICollection<Project> Projets { get; set; }
+        public virtual ICollection<Project> Projects { get; set; }
         public virtual ICollection<InvoicedItem> InvoicedItem { get; set; }
 }
 }

@@ -34,7 +34,7 @@ namespace Services
         {
             // Only the key of the argument is used; projects and employees are loaded with the
             // customer so the cascade sees all of them.
-            var customerFromDb = base.GetQueryable().Include(c => c.Projets).Include(c => c.Employee).SingleOrDefault(c => c.CustomerId == customer.CustomerId);
+            var customerFromDb = base.GetQueryable().Include(c => c.Projects).Include(c => c.Employee).SingleOrDefault(c => c.CustomerId == customer.CustomerId);
             if(customerFromDb == null)
             {
                 // A missing customer throws instead of returning quietly, so callers learn the key
@@ -43,11 +43,11 @@ namespace Services
             }
             // The lists are copied first, because deleting entities while enumerating the live
             // navigation collections would change them mid-loop.
-            var projets = customerFromDb.Projets.ToList();
-            foreach (var projet in projets)
+            var projects = customerFromDb.Projects.ToList();
+            foreach (var project in projects)
             {
                 // Each project delete also removes that project's invoice.
-                ProjectService.DeleteProject(projet.ProjectId);
+                ProjectService.DeleteProject(project.ProjectId);
             }
 
             var employees = customerFromDb.Employee.ToList();

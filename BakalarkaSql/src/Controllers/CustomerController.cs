@@ -253,7 +253,7 @@ namespace BakalarkaSql.Controllers
         [HttpPost]
         public ActionResult Delete(int id)
         {
-            var customer = CustomerService.GetQueryable().Include(c=>c.Projets).SingleOrDefault(c=>c.CustomerId == id);
+            var customer = CustomerService.GetQueryable().Include(c=>c.Projects).SingleOrDefault(c=>c.CustomerId == id);
 
             if(customer==null)
             {

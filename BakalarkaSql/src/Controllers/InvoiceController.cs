@@ -68,7 +68,7 @@ namespace BakalarkaSql.Controllers
                 InvoiceId = i.InvoiceId,
                 Paid = i.Paid,
                 PaymentMethod = i.PaymentMethod,
-                ProjectName = i.Projets.FirstOrDefault().Name
+                ProjectName = i.Projects.FirstOrDefault().Name
             });
 
             if (filterName == null)
@@ -116,7 +116,7 @@ namespace BakalarkaSql.Controllers
         /// <returns></returns>
         public ActionResult Details(int id)
         {
-            var invoice = InvoiceService.GetQueryable().Include(i => i.Projets).Include(i => i.InvoicedItem).Where(i => i.InvoiceId == id).AsEnumerable().Select(i => new InvoiceDetailModel()
+            var invoice = InvoiceService.GetQueryable().Include(i => i.Projects).Include(i => i.InvoicedItem).Where(i => i.InvoiceId == id).AsEnumerable().Select(i => new InvoiceDetailModel()
             {
                 Name = i.Name,
                 DateOfIssue = i.DateOfIssue,
@@ -124,7 +124,7 @@ namespace BakalarkaSql.Controllers
                 InvoiceId = i.InvoiceId,
                 Paid = i.Paid,
                 PaymentMethod = i.PaymentMethod,
-                ProjectName = i.Projets.FirstOrDefault().Name,
+                ProjectName = i.Projects.FirstOrDefault().Name,
                 InvoiceItems = i.InvoicedItem.Select(a => new InvoicedItemModel()
                 {
                     Name = a.Name,
@@ -213,7 +213,7 @@ namespace BakalarkaSql.Controllers
                 InvoiceId = i.InvoiceId,
                 Paid = i.Paid,
                 PaymentMethod = i.PaymentMethod,
-                ProjectId = i.Projets.FirstOrDefault().ProjectId
+                ProjectId = i.Projects.FirstOrDefault().ProjectId
             }).SingleOrDefault();
 
             if (invoice == null)
@@ -248,7 +248,7 @@ namespace BakalarkaSql.Controllers
             if (ModelState.IsValid)
             {
 
-                var invoice = InvoiceService.GetQueryable().Include(i => i.Projets).SingleOrDefault(c => c.InvoiceId == id);
+                var invoice = InvoiceService.GetQueryable().Include(i => i.Projects).SingleOrDefault(c => c.InvoiceId == id);
 
                 if (invoice == null)
                 {
@@ -261,11 +261,11 @@ namespace BakalarkaSql.Controllers
                 invoice.Paid = model.Paid;
                 invoice.PaymentMethod = model.PaymentMethod;
 
-                if (invoice.Projets.FirstOrDefault().ProjectId != model.ProjectId)
+                if (invoice.Projects.FirstOrDefault().ProjectId != model.ProjectId)
                 {
                     Project p = ProjectService.GetById(model.ProjectId);
-                    invoice.Projets.Clear();
-                    invoice.Projets.Add(p);
+                    invoice.Projects.Clear();
+                    invoice.Projects.Add(p);
                 }
 
                 InvoiceService.Update(invoice);
@@ -293,14 +293,14 @@ namespace BakalarkaSql.Controllers
         [HttpPost]
         public ActionResult Delete(int id)
         {
-            var invoice = InvoiceService.GetQueryable().Include(f => f.Projets).SingleOrDefault(f => f.InvoiceId == id);
+            var invoice = InvoiceService.GetQueryable().Include(f => f.Projects).SingleOrDefault(f => f.InvoiceId == id);
             if (invoice == null)
             {
                 throw new NullReferenceException("Faktura nenalezeny");
             }
 
 
-            Project p = invoice.Projets.FirstOrDefault();
+            Project p = invoice.Projects.FirstOrDefault();
             if (p != null) p.InvoiceId = null;
             InvoiceService.Delete(invoice);
             UnitOfWork.Save();
