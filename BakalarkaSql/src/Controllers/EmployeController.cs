@@ -237,18 +237,18 @@ namespace BakalarkaSql.Controllers
             });
             // No row for this id gives null here. Reporting that as an exception stops the edit
             // form from being built for a missing employee.
-            EmployeeModel emloyee = query.SingleOrDefault();
-            if (emloyee == null)
+            EmployeeModel employee = query.SingleOrDefault();
+            if (employee == null)
             {
                 throw new NullReferenceException("Zaměstnanec nenalezen!");
             }
-            emloyee.CustomerList = CustomerService.GetQueryable().ToList().Select(d => new SelectListItem()
+            employee.CustomerList = CustomerService.GetQueryable().ToList().Select(d => new SelectListItem()
                 {
                     Text = d.Name,
                     Value = d.CustomerId.ToString(),
-                    Selected = d.CustomerId == emloyee.CustomerId
+                    Selected = d.CustomerId == employee.CustomerId
                 });
-            return View(emloyee);
+            return View(employee);
         }
 
         [HttpPost]

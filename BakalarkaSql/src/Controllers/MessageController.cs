@@ -35,9 +35,9 @@ namespace BakalarkaSql.Controllers
 
         public ActionResult Index()
         {
-            var logedUserId = User.Identity.GetUserId();
-            if (logedUserId == null) throw new Exception("Uživatel nenalezen.");
-            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == logedUserId);
+            var loggedUserId = User.Identity.GetUserId();
+            if (loggedUserId == null) throw new Exception("Uživatel nenalezen.");
+            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == loggedUserId);
             if (user == null) throw new Exception("Uživatel nenalezena.");
 
 
@@ -60,9 +60,9 @@ namespace BakalarkaSql.Controllers
 
         public ActionResult SendedMessages()
         {
-            var logedUserId = User.Identity.GetUserId();
-            if (logedUserId == null) throw new Exception("Uživatel nenalezen.");
-            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == logedUserId);
+            var loggedUserId = User.Identity.GetUserId();
+            if (loggedUserId == null) throw new Exception("Uživatel nenalezen.");
+            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == loggedUserId);
             if (user == null) throw new Exception("Uživatel nenalezena.");
 
 
@@ -87,12 +87,12 @@ namespace BakalarkaSql.Controllers
         public ActionResult DeleteMessage(int msgId)
         {
 
-            var logedUserId = User.Identity.GetUserId();
-            var loguser = UserService.GetQueryable().Include(u => u.Message).SingleOrDefault(s =>s.UserId == logedUserId);
+            var loggedUserId = User.Identity.GetUserId();
+            var loggedUser = UserService.GetQueryable().Include(u => u.Message).SingleOrDefault(s =>s.UserId == loggedUserId);
 
-            if (loguser == null) throw new Exception("User nenalezen");
+            if (loggedUser == null) throw new Exception("User nenalezen");
 
-            if (loguser.Message.Any(i => i.MessageId == msgId))
+            if (loggedUser.Message.Any(i => i.MessageId == msgId))
             {
                 var msg = MessageService.GetById(msgId);
                 if (msg == null) throw  new NullReferenceException("Zpráva nenalazena");
@@ -108,12 +108,12 @@ namespace BakalarkaSql.Controllers
         {
 
             var loggedId = User.Identity.GetUserId();
-            var loguser = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedId);
-            if (loguser == null) throw new NullReferenceException("Uživatel nenalezen");
+            var loggedUser = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedId);
+            if (loggedUser == null) throw new NullReferenceException("Uživatel nenalezen");
 
      
             var message = MessageService.GetQueryable()
-                .Where(m => m.UserDataId == loguser.UserDataId || m.AuthorId == loguser.UserDataId)
+                .Where(m => m.UserDataId == loggedUser.UserDataId || m.AuthorId == loggedUser.UserDataId)
                 .Select(m => new MessageModel()
             {
                 MessageId = m.MessageId,
@@ -129,7 +129,7 @@ namespace BakalarkaSql.Controllers
 
 
             var dbMessage = MessageService.GetById(messageId);
-            if (dbMessage.UserDataId == loguser.UserDataId)
+            if (dbMessage.UserDataId == loggedUser.UserDataId)
             {
                 dbMessage.Readed = true;
                 UnitOfWork.Save();
@@ -169,9 +169,9 @@ namespace BakalarkaSql.Controllers
         [HttpPost]
         public ActionResult ReplyToMessage(ReplyMessageModel messageModel)
         {
-            var logedUserId = User.Identity.GetUserId();
-            if (logedUserId == null) throw new Exception("Uživatel nenalezen.");
-            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == logedUserId);
+            var loggedUserId = User.Identity.GetUserId();
+            if (loggedUserId == null) throw new Exception("Uživatel nenalezen.");
+            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == loggedUserId);
             if (user == null) throw new Exception("Uživatel nenalezena.");
 
             if (!ModelState.IsValid) throw new Exception("Model není validní.");
@@ -196,10 +196,10 @@ namespace BakalarkaSql.Controllers
         [ValidateInput(false)]
         public ActionResult SendMessage(MessageCreateModel messageModel)
         {
-            var logedUserId = User.Identity.GetUserId();
-            if (logedUserId == null)  throw new Exception("Uživatel nenalezen.");
+            var loggedUserId = User.Identity.GetUserId();
+            if (loggedUserId == null)  throw new Exception("Uživatel nenalezen.");
 
-            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == logedUserId);
+            var user = UserService.GetQueryable().SingleOrDefault(m => m.UserId == loggedUserId);
             if (user == null) throw new Exception("Uživatel nenalezena.");
 
             if(messageModel.SelectedUserDataId == null || !messageModel.SelectedUserDataId.Any()) ModelState.AddModelError("SelectedUserDataId", "Prosím, vyberte email"); 

@@ -45,8 +45,8 @@ namespace BakalarkaSql.Controllers
         {
             // Identity users and UserData rows are linked by UserId. A signed-in user without a
             // UserData row gets an exception, not an empty list.
-            string logedUserId = User.Identity.GetUserId();
-            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == logedUserId);
+            string loggedUserId = User.Identity.GetUserId();
+            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedUserId);
             if (user == null)
                 throw new NullReferenceException("Uživatel nenalezen!");
             List<OtherActivityDetailModel> models = getTasks(false,user.UserDataId);
@@ -56,8 +56,8 @@ namespace BakalarkaSql.Controllers
 
         public ActionResult CompletedTask()
         {
-            string logedUserId = User.Identity.GetUserId();
-            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == logedUserId);
+            string loggedUserId = User.Identity.GetUserId();
+            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedUserId);
             if (user == null)
                 throw new NullReferenceException("Uživatel nenalezen!");
             List<OtherActivityDetailModel> models = getTasks(true, user.UserDataId);
@@ -70,8 +70,8 @@ namespace BakalarkaSql.Controllers
         /// </summary>
         public ActionResult MyProjects()
         {
-            string logedUserId = User.Identity.GetUserId();
-            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == logedUserId);
+            string loggedUserId = User.Identity.GetUserId();
+            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedUserId);
             if (user == null)
                 throw new NullReferenceException("Uživatel nenalezen!");
             // A project with several of the user's tasks appears once. The ids are evaluated when
@@ -95,8 +95,8 @@ namespace BakalarkaSql.Controllers
 
         public ActionResult MyProjectDetail(int id)
         {
-            string logedUserId = User.Identity.GetUserId();
-            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == logedUserId);
+            string loggedUserId = User.Identity.GetUserId();
+            UserData user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedUserId);
             if (user == null)
                 throw new NullReferenceException("Uživatel nenalezen!");
             int userDataId = user.UserDataId;
@@ -138,26 +138,26 @@ namespace BakalarkaSql.Controllers
         public ActionResult CompleteTask(int id)
         {
 
-            string logedUserId = User.Identity.GetUserId();
+            string loggedUserId = User.Identity.GetUserId();
             // Include loads the user's activities with the user, so the ownership check below
             // compares against the full collection instead of an empty one.
-            UserData user = UserService.GetQueryable().Include(u => u.OtherActivities).SingleOrDefault(u => u.UserId == logedUserId);
+            UserData user = UserService.GetQueryable().Include(u => u.OtherActivities).SingleOrDefault(u => u.UserId == loggedUserId);
             if (user == null)
                 throw new NullReferenceException("Uživatel nenalezen!");
 
             // An unknown id throws, so the action never saves a missing activity.
-            OtherActivities actyvity = OtherActivitiesService.GetQueryable().SingleOrDefault(a => a.OtherActivitiesId == id);
-            if (actyvity == null)
+            OtherActivities activity = OtherActivitiesService.GetQueryable().SingleOrDefault(a => a.OtherActivitiesId == id);
+            if (activity == null)
                 throw new NullReferenceException("Aktivita nenalezena!");
 
             // Ownership rule: a user may change only activities in their own OtherActivities
             // collection. The check must stay before the Done change and Save, or any signed-in
             // user could flip any task by id.
-            if(!user.OtherActivities.Contains(actyvity))
+            if(!user.OtherActivities.Contains(activity))
                 throw new NullReferenceException("Nemůžete měnit stav aktivit co nepatří Vám!");
 
-            actyvity.Done = true;
-            OtherActivitiesService.Update(actyvity);
+            activity.Done = true;
+            OtherActivitiesService.Update(activity);
             UnitOfWork.Save();
 
             // Completing a task returns to the open list, where the task no longer appears.
@@ -167,22 +167,22 @@ namespace BakalarkaSql.Controllers
         public ActionResult ReturnTaskToWork(int id)
         {
 
-            string logedUserId = User.Identity.GetUserId();
-            UserData user = UserService.GetQueryable().Include(u => u.OtherActivities).SingleOrDefault(u => u.UserId == logedUserId);
+            string loggedUserId = User.Identity.GetUserId();
+            UserData user = UserService.GetQueryable().Include(u => u.OtherActivities).SingleOrDefault(u => u.UserId == loggedUserId);
             if (user == null)
                 throw new NullReferenceException("Uživatel nenalezen!");
 
-            OtherActivities actyvity = OtherActivitiesService.GetQueryable().SingleOrDefault(a => a.OtherActivitiesId == id);
-            if (actyvity == null)
+            OtherActivities activity = OtherActivitiesService.GetQueryable().SingleOrDefault(a => a.OtherActivitiesId == id);
+            if (activity == null)
                 throw new NullReferenceException("Aktivita nenalezena!");
 
             // This is the same ownership rule as in CompleteTask, so the two actions must change
             // together.
-            if (!user.OtherActivities.Contains(actyvity))
+            if (!user.OtherActivities.Contains(activity))
                 throw new NullReferenceException("Nemůžete měnit stav aktivit co nepatří Vám!");
 
-            actyvity.Done = false;
-            OtherActivitiesService.Update(actyvity);
+            activity.Done = false;
+            OtherActivitiesService.Update(activity);
             UnitOfWork.Save();
             
             // Reopening a task returns to the finished list, where the task no longer appears.

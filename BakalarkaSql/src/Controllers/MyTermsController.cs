@@ -26,11 +26,11 @@ namespace BakalarkaSql.Controllers
         // GET: MyTerms
         public ActionResult Index()
         {
-            string logedUserId = User.Identity.GetUserId();
+            string loggedUserId = User.Identity.GetUserId();
 
             // SingleOrDefault throws if two users share the id; no match gives null, handled
             // below.
-            var user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == logedUserId);
+            var user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedUserId);
 
             if(user == null) { throw new NullReferenceException("Uživatel nenalezen!"); }
 
@@ -40,9 +40,9 @@ namespace BakalarkaSql.Controllers
 
         public ActionResult CompletedTerms()
         {
-            string logedUserId = User.Identity.GetUserId();
+            string loggedUserId = User.Identity.GetUserId();
 
-            var user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == logedUserId);
+            var user = UserService.GetQueryable().SingleOrDefault(u => u.UserId == loggedUserId);
 
             if (user == null) { throw new NullReferenceException("Uživatel nenalezen!"); }
 
