@@ -60,13 +60,7 @@ namespace Services
 		public bool UserExist(string email)
 		{
 			Expression<Func<UserData, bool>> hasEmail = s => s.Email == email;
-			var x = UserDataRepository.GetQueryable().Any(hasEmail);
-			if (!x)
-			{
-				return false;
-			}
-			else
-				return true;
+			return UserDataRepository.GetQueryable().Any(hasEmail);
 		}
 		public async Task<IdentityUser> CreateUser(string login, string password, UserData userData, UserRole userRole)
 		{

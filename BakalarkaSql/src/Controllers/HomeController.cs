@@ -8,7 +8,6 @@ using Microsoft.AspNet.Identity;
 using Zentevel.DataModel;
 using DataModel;
 using Services;
-using Microsoft.AspNet.Identity.EntityFramework;
 using System.Data.Entity;
 using Bakalarka.DatabaseEntry;
 
@@ -117,7 +116,7 @@ namespace BakalarkaSql.Controllers
                 try
                 {
 
-                    IdentityUser yo = await UserDataService.CreateUser("admin@admin.example", System.Web.Configuration.WebConfigurationManager.AppSettings["AdminPassword"], newUserData, UserRole.Admin);
+                    await UserDataService.CreateUser("admin@admin.example", System.Web.Configuration.WebConfigurationManager.AppSettings["AdminPassword"], newUserData, UserRole.Admin);
                     UnitOfWork.Save();
                 }
                 catch (Exception ex)
