@@ -53,7 +53,7 @@ namespace Services
             var employees = customerFromDb.Employee.ToList();
             foreach (var employ in employees)
             {
-                ((IRepository<Employee>)EmployeeService).Delete(employ);
+                EmployeeService.Delete(employ);
             }
 
             base.Delete(customerFromDb);

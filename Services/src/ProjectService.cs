@@ -34,8 +34,8 @@ namespace Services
             // A project without an invoice is removed on its own.
             if (projectFromDb.InvoiceId.HasValue)
             {
-                var invoice = ((IRepository<Invoice>)InvoiceService).GetById(projectFromDb.InvoiceId);
-                ((IRepository<Invoice>)InvoiceService).Delete(invoice);
+                var invoice = InvoiceService.GetById(projectFromDb.InvoiceId);
+                InvoiceService.Delete(invoice);
             }
             base.Delete(projectFromDb);
         }

@@ -15,7 +15,7 @@ namespace Zentevel.AutofacExtension
         {
             // Runs after each scanned instance is activated, so the controller's dictionaries
             // exist before being copied.
-            return builder.OnActivated(new System.Action<IActivatedEventArgs<object>>(e =>
+            return builder.OnActivated(e =>
             {
                 // Throws for any scanned type that is not a Controller, so apply this only to
                 // controller registrations.
@@ -25,7 +25,7 @@ namespace Zentevel.AutofacExtension
                 // Copies references, so later changes through either side are visible to both.
                 dataContainer.TempData = controller.TempData;
                 dataContainer.ViewData = controller.ViewData;
-            }));
+            });
         }
     }
 }
