@@ -1,4 +1,4 @@
-using System;
+using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;
 
 namespace DataModel
@@ -9,12 +9,12 @@ namespace DataModel
 	/// </summary>
 	public class ItemCategory
 	{
-		public virtual Int32 ItemCategoryId { get; set; }
+		public virtual int ItemCategoryId { get; set; }
 
-		[System.ComponentModel.DataAnnotations.Required]
-		public virtual String Name { get; set; }
+		[Required]
+		public virtual string Name { get; set; }
 
-		public virtual String Description { get; set; }
+		public virtual string Description { get; set; }
 		
 		public virtual ICollection<InvoicedItem> InvoicedItem { get; set; }
 	}

@@ -11,27 +11,27 @@ namespace DataModel
 	/// </summary>
 	public class Message
 	{
-		public virtual Int32 MessageId { get; set; }
+		public virtual int MessageId { get; set; }
 		[Required]
-		public virtual String Subject { get; set; }
+		public virtual string Subject { get; set; }
 		[Required]
 		public virtual DateTime Date { get; set; }
 		[Required]
-		public virtual String Text { get; set; }
-		public virtual Boolean Readed { get;set; }
+		public virtual string Text { get; set; }
+		public virtual bool Readed { get;set; }
 
 		[ForeignKey("UserData")] 
-		public virtual Int32 UserDataId { get; set; }
+		public virtual int UserDataId { get; set; }
 		public virtual UserData UserData { get; set; }
 		
 		[Required]
-		public virtual String AuthorName { get; set; }
+		public virtual string AuthorName { get; set; }
 
 		/// <summary>
 		/// AuthorName is stored on its own and is not kept in step with Author.
 		/// </summary>
 		[ForeignKey("Author")]
-		public virtual Int32 AuthorId { get; set; }
+		public virtual int AuthorId { get; set; }
 		public virtual UserData Author { get; set; }
 	}
 }

@@ -37,7 +37,7 @@ namespace DataModel
         /// without a user.
         /// </summary>
         [ForeignKey("UserData")]
-        public virtual System.Nullable<int> UserDataId { get; set; }
+        public virtual int? UserDataId { get; set; }
         public virtual UserData UserData { get; set; } //kateri uporabnik je dodal dejavnost
 
     }

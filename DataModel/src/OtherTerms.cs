@@ -32,7 +32,7 @@ namespace DataModel
         /// Nullable, so a deadline may exist without the user who added it.
         /// </summary>
         [ForeignKey("UserData")]
-        public virtual System.Nullable<int> UserDataId { get; set; }
+        public virtual int? UserDataId { get; set; }
         public virtual UserData UserData { get; set; } //kateri uporabnik je dodal rok
     }
 }

@@ -56,7 +56,7 @@ namespace DataModel
         public virtual ICollection<OtherTerms> OtherTerms { get; set; } //drugi roki v obliki seznama
 
         [ForeignKey("Division")]
-        public virtual System.Nullable<int> DivisionId { get; set; }
+        public virtual int? DivisionId { get; set; }
         public virtual Division Division { get; set; } //oznaka oddelka, vendar ozir. prioritete projekta
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace DataModel
         /// No ForeignKey attribute here; Entity Framework pairs it with Invoice by the name
         /// convention, giving an optional link.
         /// </summary>
-        public virtual System.Nullable<int> InvoiceId { get; set; }
+        public virtual int? InvoiceId { get; set; }
         public virtual Invoice Invoice { get; set; } //pripada določeni fakturi
 
         /// <summary>

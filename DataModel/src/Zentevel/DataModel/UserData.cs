@@ -45,7 +45,7 @@ namespace Zentevel.DataModel
         public virtual ICollection<global::DataModel.OtherTerms> OtherTerms { get; set; } //ime razlicnih rokov
 
         [ForeignKey("Division")]
-        public virtual System.Nullable<int> DivisionId { get; set; }
+        public virtual int? DivisionId { get; set; }
         public virtual global::DataModel.Division Division { get; set; } //podrejen objekt tipa Division, ki se mu pripeljejo lastnosti
     }
 }
